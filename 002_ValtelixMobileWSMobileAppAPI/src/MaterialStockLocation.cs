@@ -1,0 +1,4 @@
+using System.Data.Linq.Mapping;
+using System.Data.Linq;
+
+using System.Linq.Expressions;
