@@ -761,7 +761,7 @@ namespace WSMessaging
                 // rather than this helper.
                 StackFrame frame = new StackFrame(1, true);
                 Log.addLog("getSequenceFromBody failed, body does not contain correct sequence structure, sequence set to 0, all records will be returned", 
-                                                exc.ToString(), Log.ERROR, DateTime.Now, frame, odb);
+                                                exc.ToString(), Log.ErrorLevel_Error, DateTime.Now, frame, odb);
             }
             return sequenceNumber;
         }
@@ -1111,7 +1111,7 @@ namespace WSMessaging
                     if (drsCheck.Token != 0)
                     {
                         StackFrame frame = new StackFrame(1, true);
-                        Log.addLog("This DRS has already been saved in the database", joDRS.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                        Log.addLog("This DRS has already been saved in the database", joDRS.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                         // A duplicate is refused with Success "NO" and nothing is written, so a
                         // client resend after a lost reply leaves no second copy.
                         return createJSONObjectForResponse(header, msgType, false, "This DRS has already been saved in the database");
@@ -1120,7 +1120,7 @@ namespace WSMessaging
                 else 
                 {
                     StackFrame frame = new StackFrame(1, true);
-                    Log.addLog("This DRS is malformed, it has no GUID", joDRS.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                    Log.addLog("This DRS is malformed, it has no GUID", joDRS.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                     return createJSONObjectForResponse(header, msgType, false, "This DRS is malformed, it has no GUID");
                 }
 
@@ -1134,7 +1134,7 @@ namespace WSMessaging
                 StackFrame frame = new StackFrame(1, true);
                 // The raw exception message goes back to the client as Information.
                 joReturn = createJSONObjectForResponse(header, msgType, false, exc.Message);
-                Log.addLog("ERROR when saving DRS", exc.ToString(), Log.ERROR, DateTime.Now, frame, odb);
+                Log.addLog("ERROR when saving DRS", exc.ToString(), Log.ErrorLevel_Error, DateTime.Now, frame, odb);
             }
             return joReturn;
         }
@@ -1161,14 +1161,14 @@ namespace WSMessaging
                     if (eodCheck.Token != 0)
                     {
                         StackFrame frame = new StackFrame(1, true);
-                        Log.addLog("This EndOfDay has already been saved in the database", joEOD.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                        Log.addLog("This EndOfDay has already been saved in the database", joEOD.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                         return createJSONObjectForResponse(header, msgType, false, "This EndOfDay has already been saved in the database");
                     }
                 }
                 else
                 {
                     StackFrame frame = new StackFrame(1, true);
-                    Log.addLog("This EndOfDay is malformed, it has no GUID", joEOD.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                    Log.addLog("This EndOfDay is malformed, it has no GUID", joEOD.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                     return createJSONObjectForResponse(header, msgType, false, "This EndOfDay is malformed, it has no GUID");
                 }
 
@@ -1200,13 +1200,13 @@ namespace WSMessaging
                             if (drsCheck.Token != 0)
                             {
                                 StackFrame frame = new StackFrame(1, true);
-                                Log.addLog("This DRS has already been saved in the database", joDRS.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                                Log.addLog("This DRS has already been saved in the database", joDRS.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                             }
                         }
                         else
                         {
                             StackFrame frame = new StackFrame(1, true);
-                            Log.addLog("This DRS is malformed, it has no GUID", joDRS.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                            Log.addLog("This DRS is malformed, it has no GUID", joDRS.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                         }
 
                         MobileAppAPI.SetMobileObject(createDRSFromJSON(joDRS, dbm, odb), dbm);
@@ -1346,7 +1346,7 @@ namespace WSMessaging
                                     else
                                     {
                                         StackFrame frameOperative = new StackFrame(1, true);
-                                        Log.addLog("Warning: The TimesheetDRSOperative object does not exist in the database.", timesheetDRSOperativeRecord.ToString(), Log.WARNING, DateTime.Now, frameOperative, odb);
+                                        Log.addLog("Warning: The TimesheetDRSOperative object does not exist in the database.", timesheetDRSOperativeRecord.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frameOperative, odb);
                                     }
                                 }
                             }
@@ -1482,7 +1482,7 @@ namespace WSMessaging
             {
                 StackFrame frame = new StackFrame(1, true);
                 joReturn = createJSONObjectForResponse(header, msgType, false, exc.Message);
-                Log.addLog("ERROR when saving EndOfDay", exc.ToString(), Log.ERROR, DateTime.Now, frame, odb);
+                Log.addLog("ERROR when saving EndOfDay", exc.ToString(), Log.ErrorLevel_Error, DateTime.Now, frame, odb);
             }
             return joReturn;
         }
@@ -1507,14 +1507,14 @@ namespace WSMessaging
                     if (stockTakeCheck.Token != 0)
                     {
                         StackFrame frame = new StackFrame(1, true);
-                        Log.addLog("This StockTake has already been saved in the database", joStockTake.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                        Log.addLog("This StockTake has already been saved in the database", joStockTake.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                         return createJSONObjectForResponse(header, msgType, false, "This StockTake has already been saved in the database");
                     }
                 }
                 else
                 {
                     StackFrame frame = new StackFrame(1, true);
-                    Log.addLog("This StockTake is malformed, it has no GUID", joStockTake.ToString(), Log.WARNING, DateTime.Now, frame, odb);
+                    Log.addLog("This StockTake is malformed, it has no GUID", joStockTake.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
                     return createJSONObjectForResponse(header, msgType, false, "This StockTake is malformed, it has no GUID");
                 }
 
@@ -1527,7 +1527,7 @@ namespace WSMessaging
             {
                 StackFrame frame = new StackFrame(1, true);
                 joReturn = createJSONObjectForResponse(header, msgType, false, exc.Message);
-                Log.addLog("ERROR when saving DRS", exc.ToString(), Log.ERROR, DateTime.Now, frame, odb);
+                Log.addLog("ERROR when saving DRS", exc.ToString(), Log.ErrorLevel_Error, DateTime.Now, frame, odb);
             }
             return joReturn;
         }

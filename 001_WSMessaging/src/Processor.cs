@@ -336,31 +336,31 @@ namespace WSMessaging
                                 if (data.FileType == null || data.FileType == "")
                                     data.FileType = "Inspector Signature";
                                 break;
-                            case EDataType.Image:
+                            case EDataType.CameraImage:
                                 if (data.Description == null || data.Description == "")
                                     data.Description = "Camera Image From Device";
                                 if (data.FileType == null || data.FileType == "")
                                     data.FileType = "Camera Signature";
                                 break;
-                            case EDataType.Sketch:
+                            case EDataType.SketchImage:
                                 if (data.Description == null || data.Description == "")
                                     data.Description = "Sketch Image From Device";
                                 if (data.FileType == null || data.FileType == "")
                                     data.FileType = "Sketch Image";
                                 break;
-                            case EDataType.OperativeDRSSignature:
+                            case EDataType.OperativeSignatureDRS:
                                 if (data.Description == null || data.Description == "")
                                     data.Description = "Operative Signature From Device";
                                 if (data.FileType == null || data.FileType == "")
                                     data.FileType = "Operative Signature (DRS)";
                                 break;
-                            case EDataType.OperativeTimesheetSignature:
+                            case EDataType.OperativeSignatureTimesheet:
                                 if (data.Description == null || data.Description == "")
                                     data.Description = "Operative Signature Timesheet From Device";
                                 if (data.FileType == null || data.FileType == "")
                                     data.FileType = "Operative Signature (Timesheet)";
                                 break;
-                            case EDataType.OperativePOWChecklistSignature:
+                            case EDataType.OperativeSignaturePOWChecklist:
                                 if (data.Description == null || data.Description == "")
                                     data.Description = "Operative Signature POW Checklist From Device";
                                 if (data.FileType == null || data.FileType == "")

@@ -418,9 +418,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 if (isNonProductive == true)
                 {
                     IQueryable<TNonProductiveJob> dtable = null;
-                    dtable = from ttable in db.NonProductiveJobTable
-                             where ttable.JobFK == tJob.JobPK && ttable.IsArchived == false
-                             select ttable;
+                    dtable = from ntable in db.NonProductiveJobTable
+                             where ntable.JobFK == tJob.JobPK && ntable.IsArchived == false
+                             select ntable;
                     if (dtable != null)
                     {
                         int count = dtable.Count();
@@ -436,9 +436,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 {
                     // archive it
                     IQueryable<TNonProductiveJob> dtable = null;
-                    dtable = from ttable in db.NonProductiveJobTable
-                             where ttable.JobFK == tJob.JobPK && ttable.IsArchived == false
-                             select ttable;
+                    dtable = from ntable in db.NonProductiveJobTable
+                             where ntable.JobFK == tJob.JobPK && ntable.IsArchived == false
+                             select ntable;
                     if (dtable != null)
                     {
                         foreach (TNonProductiveJob tableItem in dtable )

@@ -3,7 +3,6 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Xml.Serialization;
 using Valtelix.Mobile.WSMobileAppAPI;
-using Valtelix.MobileInterface;
 
 namespace Valtelix.Mobile.WSMobileAppAPI
 {

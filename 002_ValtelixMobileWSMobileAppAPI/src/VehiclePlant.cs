@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Valtelix.Mobile.WSMobileAppAPI;
 
-using Valtelix.MobileInterface;
 
 namespace Valtelix.Mobile.WSMobileAppAPI
 {

@@ -6,6 +6,7 @@ using System.Data.Linq;
 using System.Data.Linq.SqlClient;
 using System.Data.Linq.Mapping;
 using System.Configuration;
+using Valtelix.Mobile.WSMobileAppAPI;
 
 
 

@@ -218,5 +218,32 @@ namespace WeldaVia
 
             }
         }
+
+        private void AuthenticateUser(Database db)
+        {
+            if (Username != null && !Username.Equals(""))
+            {
+                db.tUsers = db.db.GetTable<Database.Users>();
+                db.tApplication = db.db.GetTable<Database.Application>();
+                db.tApplicationUsers = db.db.GetTable<Database.ApplicationUsers>();
+
+                IQueryable<Database.Users> users = from user in db.tUsers
+                                                   where user.UserName == this.Username &&
+                                                   user.UserPasswordHash == this.PasswordHash &&
+                                                   user.UserEnabled == true
+                                                   from appUser in db.tApplicationUsers
+                                                   where appUser.UserID == user.UserID &&
+                                                   appUser.ApplicationUserEnabled == true
+                                                   from application in db.tApplication
+                                                   where appUser.ApplicationID == application.ApplicationID &&
+                                                   application.ApplicationName == this.Application
+                                                   select user;
+
+                if (users.Count() > 0)
+                {
+                    _userAuthenticated = true;
+                }
+            }
+        }
     }
 }
