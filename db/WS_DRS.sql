@@ -1,5 +1,6 @@
 -- WS_DRS database (SQLite), the tables the library maps. Identity keys are INTEGER PRIMARY KEY (the rowid). Every change to a synced table bumps its
 -- tblTableSeqs row and ALL_TABLES; the row takes its table's new number as SequenceNumber and a new TStamp.
+-- An insert only touches the row, so that the update trigger does this once.
 
 CREATE TABLE tblPlant (
     PlantPK INTEGER PRIMARY KEY,
@@ -627,208 +628,182 @@ INSERT INTO tblTableSeqs (TableSeqPK, TableName, TableSeq, UpdatedDate, Inserted
 INSERT INTO tblTableSeqs (TableSeqPK, TableName, TableSeq, UpdatedDate, InsertedDate) VALUES (27, 'tblWeatherCondition', 0, CURRENT_TIMESTAMP, CURRENT_TIMESTAMP);
 
 CREATE TRIGGER tblPlant_insert AFTER INSERT ON tblPlant BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPlant', 'ALL_TABLES');
-    UPDATE tblPlant SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPlant') WHERE rowid = NEW.rowid;
+    UPDATE tblPlant SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPlant_update AFTER UPDATE ON tblPlant BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPlant', 'ALL_TABLES');
     UPDATE tblPlant SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPlant') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblLabourVariationReason_insert AFTER INSERT ON tblLabourVariationReason BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblLabourVariationReason', 'ALL_TABLES');
-    UPDATE tblLabourVariationReason SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblLabourVariationReason') WHERE rowid = NEW.rowid;
+    UPDATE tblLabourVariationReason SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblLabourVariationReason_update AFTER UPDATE ON tblLabourVariationReason BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblLabourVariationReason', 'ALL_TABLES');
     UPDATE tblLabourVariationReason SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblLabourVariationReason') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblJob_insert AFTER INSERT ON tblJob BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblJob', 'ALL_TABLES');
-    UPDATE tblJob SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblJob') WHERE rowid = NEW.rowid;
+    UPDATE tblJob SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblJob_update AFTER UPDATE ON tblJob BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblJob', 'ALL_TABLES');
     UPDATE tblJob SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblJob') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehicle_insert AFTER INSERT ON tblVehicle BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehicle', 'ALL_TABLES');
-    UPDATE tblVehicle SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehicle') WHERE rowid = NEW.rowid;
+    UPDATE tblVehicle SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehicle_update AFTER UPDATE ON tblVehicle BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehicle', 'ALL_TABLES');
     UPDATE tblVehicle SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehicle') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblSurfaceCondition_insert AFTER INSERT ON tblSurfaceCondition BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblSurfaceCondition', 'ALL_TABLES');
-    UPDATE tblSurfaceCondition SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblSurfaceCondition') WHERE rowid = NEW.rowid;
+    UPDATE tblSurfaceCondition SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblSurfaceCondition_update AFTER UPDATE ON tblSurfaceCondition BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblSurfaceCondition', 'ALL_TABLES');
     UPDATE tblSurfaceCondition SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblSurfaceCondition') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblStockLocation_insert AFTER INSERT ON tblStockLocation BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblStockLocation', 'ALL_TABLES');
-    UPDATE tblStockLocation SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblStockLocation') WHERE rowid = NEW.rowid;
+    UPDATE tblStockLocation SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblStockLocation_update AFTER UPDATE ON tblStockLocation BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblStockLocation', 'ALL_TABLES');
     UPDATE tblStockLocation SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblStockLocation') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblDRSNumber_insert AFTER INSERT ON tblDRSNumber BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblDRSNumber', 'ALL_TABLES');
-    UPDATE tblDRSNumber SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblDRSNumber') WHERE rowid = NEW.rowid;
+    UPDATE tblDRSNumber SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblDRSNumber_update AFTER UPDATE ON tblDRSNumber BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblDRSNumber', 'ALL_TABLES');
     UPDATE tblDRSNumber SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblDRSNumber') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblIncident_insert AFTER INSERT ON tblIncident BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblIncident', 'ALL_TABLES');
-    UPDATE tblIncident SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblIncident') WHERE rowid = NEW.rowid;
+    UPDATE tblIncident SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblIncident_update AFTER UPDATE ON tblIncident BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblIncident', 'ALL_TABLES');
     UPDATE tblIncident SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblIncident') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblMaterial_insert AFTER INSERT ON tblMaterial BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblMaterial', 'ALL_TABLES');
-    UPDATE tblMaterial SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblMaterial') WHERE rowid = NEW.rowid;
+    UPDATE tblMaterial SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblMaterial_update AFTER UPDATE ON tblMaterial BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblMaterial', 'ALL_TABLES');
     UPDATE tblMaterial SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblMaterial') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblMaterialStockLocation_insert AFTER INSERT ON tblMaterialStockLocation BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblMaterialStockLocation', 'ALL_TABLES');
-    UPDATE tblMaterialStockLocation SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblMaterialStockLocation') WHERE rowid = NEW.rowid;
+    UPDATE tblMaterialStockLocation SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblMaterialStockLocation_update AFTER UPDATE ON tblMaterialStockLocation BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblMaterialStockLocation', 'ALL_TABLES');
     UPDATE tblMaterialStockLocation SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblMaterialStockLocation') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblMobileUser_insert AFTER INSERT ON tblMobileUser BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblMobileUser', 'ALL_TABLES');
-    UPDATE tblMobileUser SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblMobileUser') WHERE rowid = NEW.rowid;
+    UPDATE tblMobileUser SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblMobileUser_update AFTER UPDATE ON tblMobileUser BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblMobileUser', 'ALL_TABLES');
     UPDATE tblMobileUser SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblMobileUser') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblNonProductiveJob_insert AFTER INSERT ON tblNonProductiveJob BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblNonProductiveJob', 'ALL_TABLES');
-    UPDATE tblNonProductiveJob SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblNonProductiveJob') WHERE rowid = NEW.rowid;
+    UPDATE tblNonProductiveJob SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblNonProductiveJob_update AFTER UPDATE ON tblNonProductiveJob BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblNonProductiveJob', 'ALL_TABLES');
     UPDATE tblNonProductiveJob SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblNonProductiveJob') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblOperative_insert AFTER INSERT ON tblOperative BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblOperative', 'ALL_TABLES');
-    UPDATE tblOperative SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblOperative') WHERE rowid = NEW.rowid;
+    UPDATE tblOperative SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblOperative_update AFTER UPDATE ON tblOperative BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblOperative', 'ALL_TABLES');
     UPDATE tblOperative SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblOperative') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPersonInstructing_insert AFTER INSERT ON tblPersonInstructing BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPersonInstructing', 'ALL_TABLES');
-    UPDATE tblPersonInstructing SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPersonInstructing') WHERE rowid = NEW.rowid;
+    UPDATE tblPersonInstructing SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPersonInstructing_update AFTER UPDATE ON tblPersonInstructing BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPersonInstructing', 'ALL_TABLES');
     UPDATE tblPersonInstructing SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPersonInstructing') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPlantDefectChecklist_insert AFTER INSERT ON tblPlantDefectChecklist BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPlantDefectChecklist', 'ALL_TABLES');
-    UPDATE tblPlantDefectChecklist SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPlantDefectChecklist') WHERE rowid = NEW.rowid;
+    UPDATE tblPlantDefectChecklist SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPlantDefectChecklist_update AFTER UPDATE ON tblPlantDefectChecklist BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPlantDefectChecklist', 'ALL_TABLES');
     UPDATE tblPlantDefectChecklist SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPlantDefectChecklist') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPOWRiskAssessment_insert AFTER INSERT ON tblPOWRiskAssessment BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPOWRiskAssessment', 'ALL_TABLES');
-    UPDATE tblPOWRiskAssessment SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPOWRiskAssessment') WHERE rowid = NEW.rowid;
+    UPDATE tblPOWRiskAssessment SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblPOWRiskAssessment_update AFTER UPDATE ON tblPOWRiskAssessment BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblPOWRiskAssessment', 'ALL_TABLES');
     UPDATE tblPOWRiskAssessment SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblPOWRiskAssessment') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblRoadliningItem_insert AFTER INSERT ON tblRoadliningItem BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblRoadliningItem', 'ALL_TABLES');
-    UPDATE tblRoadliningItem SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblRoadliningItem') WHERE rowid = NEW.rowid;
+    UPDATE tblRoadliningItem SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblRoadliningItem_update AFTER UPDATE ON tblRoadliningItem BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblRoadliningItem', 'ALL_TABLES');
     UPDATE tblRoadliningItem SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblRoadliningItem') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblScheduleOfRates_insert AFTER INSERT ON tblScheduleOfRates BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblScheduleOfRates', 'ALL_TABLES');
-    UPDATE tblScheduleOfRates SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblScheduleOfRates') WHERE rowid = NEW.rowid;
+    UPDATE tblScheduleOfRates SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblScheduleOfRates_update AFTER UPDATE ON tblScheduleOfRates BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblScheduleOfRates', 'ALL_TABLES');
     UPDATE tblScheduleOfRates SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblScheduleOfRates') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblStockTakeDescription_insert AFTER INSERT ON tblStockTakeDescription BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblStockTakeDescription', 'ALL_TABLES');
-    UPDATE tblStockTakeDescription SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblStockTakeDescription') WHERE rowid = NEW.rowid;
+    UPDATE tblStockTakeDescription SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblStockTakeDescription_update AFTER UPDATE ON tblStockTakeDescription BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblStockTakeDescription', 'ALL_TABLES');
     UPDATE tblStockTakeDescription SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblStockTakeDescription') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblSurfaceDressingType_insert AFTER INSERT ON tblSurfaceDressingType BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblSurfaceDressingType', 'ALL_TABLES');
-    UPDATE tblSurfaceDressingType SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblSurfaceDressingType') WHERE rowid = NEW.rowid;
+    UPDATE tblSurfaceDressingType SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblSurfaceDressingType_update AFTER UPDATE ON tblSurfaceDressingType BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblSurfaceDressingType', 'ALL_TABLES');
     UPDATE tblSurfaceDressingType SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblSurfaceDressingType') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblSurfaceType_insert AFTER INSERT ON tblSurfaceType BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblSurfaceType', 'ALL_TABLES');
-    UPDATE tblSurfaceType SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblSurfaceType') WHERE rowid = NEW.rowid;
+    UPDATE tblSurfaceType SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblSurfaceType_update AFTER UPDATE ON tblSurfaceType BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblSurfaceType', 'ALL_TABLES');
     UPDATE tblSurfaceType SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblSurfaceType') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehicleChecklist_insert AFTER INSERT ON tblVehicleChecklist BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehicleChecklist', 'ALL_TABLES');
-    UPDATE tblVehicleChecklist SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehicleChecklist') WHERE rowid = NEW.rowid;
+    UPDATE tblVehicleChecklist SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehicleChecklist_update AFTER UPDATE ON tblVehicleChecklist BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehicleChecklist', 'ALL_TABLES');
     UPDATE tblVehicleChecklist SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehicleChecklist') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehicleChecklistReasonFailed_insert AFTER INSERT ON tblVehicleChecklistReasonFailed BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehicleChecklistReasonFailed', 'ALL_TABLES');
-    UPDATE tblVehicleChecklistReasonFailed SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehicleChecklistReasonFailed') WHERE rowid = NEW.rowid;
+    UPDATE tblVehicleChecklistReasonFailed SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehicleChecklistReasonFailed_update AFTER UPDATE ON tblVehicleChecklistReasonFailed BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehicleChecklistReasonFailed', 'ALL_TABLES');
     UPDATE tblVehicleChecklistReasonFailed SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehicleChecklistReasonFailed') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehiclePlant_insert AFTER INSERT ON tblVehiclePlant BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehiclePlant', 'ALL_TABLES');
-    UPDATE tblVehiclePlant SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehiclePlant') WHERE rowid = NEW.rowid;
+    UPDATE tblVehiclePlant SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblVehiclePlant_update AFTER UPDATE ON tblVehiclePlant BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblVehiclePlant', 'ALL_TABLES');
     UPDATE tblVehiclePlant SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblVehiclePlant') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblWaitingTimeReason_insert AFTER INSERT ON tblWaitingTimeReason BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblWaitingTimeReason', 'ALL_TABLES');
-    UPDATE tblWaitingTimeReason SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblWaitingTimeReason') WHERE rowid = NEW.rowid;
+    UPDATE tblWaitingTimeReason SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblWaitingTimeReason_update AFTER UPDATE ON tblWaitingTimeReason BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblWaitingTimeReason', 'ALL_TABLES');
     UPDATE tblWaitingTimeReason SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblWaitingTimeReason') WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblWeatherCondition_insert AFTER INSERT ON tblWeatherCondition BEGIN
-    UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblWeatherCondition', 'ALL_TABLES');
-    UPDATE tblWeatherCondition SET TStamp = randomblob(8), SequenceNumber = (SELECT TableSeq FROM tblTableSeqs WHERE TableName = 'tblWeatherCondition') WHERE rowid = NEW.rowid;
+    UPDATE tblWeatherCondition SET TStamp = randomblob(8) WHERE rowid = NEW.rowid;
 END;
 CREATE TRIGGER tblWeatherCondition_update AFTER UPDATE ON tblWeatherCondition BEGIN
     UPDATE tblTableSeqs SET TableSeq = TableSeq + 1 WHERE TableName IN ('tblWeatherCondition', 'ALL_TABLES');
