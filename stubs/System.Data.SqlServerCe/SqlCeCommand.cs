@@ -56,7 +56,9 @@ namespace System.Data.SqlServerCe
         private SqliteCommand Ready()
         {
             inner.Connection = ((SqlCeConnection)DbConnection).Inner;
-            inner.Transaction = DbTransaction == null ? null : ((SqlCeTransaction)DbTransaction).Inner;
+            // A transaction already committed or rolled back is ignored, as SQL Server's provider does.
+            SqlCeTransaction transaction = (SqlCeTransaction)DbTransaction;
+            inner.Transaction = transaction != null && transaction.Inner.Connection != null ? transaction.Inner : null;
             inner.CommandText = Rewrite(CommandText);
             return inner;
         }
