@@ -67,6 +67,9 @@ namespace Backend.Tests
             OMCLog log = MobileAppAPI.GetMobileObjectList(typeof(OMCLog), 0L).Cast<OMCLog>().Single();
             Assert.Equal(new object[] { "Device Auth Failed:", "dev-9", 2, new DateTime(2026, 6, 1, 8, 0, 0), 512L },
                          new object[] { log.Type, log.Text, log.Level, log.Date, log.PacketSize });
+            OMCLogInfo info = new OMCLogInfo(log.Token);
+            Assert.Equal(new object[] { "Device Auth Failed:", 2 }, new object[] { info.Type, info.Level });
+            Assert.Empty(MobileAppAPI.GetMobileObjectList(typeof(OMCLogInfo), new DateTime(2026, 6, 2)));
         }
     }
 }

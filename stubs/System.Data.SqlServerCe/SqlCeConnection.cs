@@ -1,5 +1,9 @@
 // Stand-in for SQL Server Compact's SqlCeConnection: opens the SQLite file named by the
-// connection string's Server folder joined with its initial catalog (Name.sdf).
+// connection string's Server folder joined with its initial catalog (Name.sdf). Connections to one
+// file on one thread share one SQLite connection, whose transactions nest: SQLite locks the whole
+// file for a writer where SQL Server locks rows, so work done through a second connection while a
+// transaction is open joins that transaction instead of waiting for it.
+using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
 using Mono.Data.Sqlite;
@@ -8,6 +12,11 @@ namespace System.Data.SqlServerCe
 {
     public sealed class SqlCeConnection : DbConnection
     {
+        [ThreadStatic]
+        private static Dictionary<string, SqliteConnection> shared;
+        [ThreadStatic]
+        private static Dictionary<string, int> users;
+
         internal SqliteConnection Inner { get; private set; }
 
         public override string ConnectionString { get; set; } = "";
@@ -34,14 +43,34 @@ namespace System.Data.SqlServerCe
 
         public override void Open()
         {
-            Inner = new SqliteConnection("Data Source=" + DataSource + ";FailIfMissing=True");
-            Inner.Open();
+            if (shared == null)
+            {
+                shared = new Dictionary<string, SqliteConnection>();
+                users = new Dictionary<string, int>();
+            }
+            string file = Path.GetFullPath(DataSource);
+            if (!shared.ContainsKey(file))
+            {
+                SqliteConnection connection = new SqliteConnection("Data Source=" + file + ";FailIfMissing=True");
+                connection.Open();
+                shared[file] = connection;
+                users[file] = 0;
+            }
+            users[file]++;
+            Inner = shared[file];
         }
 
         public override void Close()
         {
-            if (Inner != null)
+            if (Inner == null)
+                return;
+            string file = Path.GetFullPath(DataSource);
+            if (--users[file] == 0)
+            {
+                shared.Remove(file);
                 Inner.Close();
+            }
+            Inner = null;
         }
 
         public override void ChangeDatabase(string databaseName)
