@@ -2,7 +2,6 @@
 // members the project calls (Add, Contains, the string indexer, ToString as JSON text) and Parse,
 // which reads a request's JSON text; the text itself is read and written by Mono's
 // System.Web.Script.Serialization.JavaScriptSerializer.
-using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Web.Script.Serialization;
@@ -34,12 +33,6 @@ namespace Jayrock.Json
             {
                 object value;
                 return values.TryGetValue(name, out value) ? value : null;
-            }
-            set
-            {
-                if (!values.ContainsKey(name))
-                    names.Add(name);
-                values[name] = value;
             }
         }
 
