@@ -71,5 +71,36 @@ namespace Backend.Tests
             Assert.Equal(new object[] { "Device Auth Failed:", 2 }, new object[] { info.Type, info.Level });
             Assert.Empty(MobileAppAPI.GetMobileObjectList(typeof(OMCLogInfo), new DateTime(2026, 6, 2)));
         }
+
+        [Fact]
+        public void GetUserSeqAnswersTheUsersSequenceAndAnUnknownTableAnswersMinusOne()
+        {
+            Enrol();
+            MobileAppAPI.SetMobileObject(new MobileUser { FirstName = "Bob", LastName = "Op", UserName = "op2", Password = "pw", IsUserEnabled = true });
+            WeldaVia.Database db = new WeldaVia.Database();
+            db.SetupDatabaseConnection();
+            db.db.ExecuteCommand("UPDATE TableSeqs SET TableSeq = {0} WHERE TableName = {1}", 40, "ALL_TABLES");
+            WeldaVia.MessageHeader header = new WeldaVia.MessageHeader { Type = "GetUserSeq", Application = "WSMessaging" };
+
+            string reply = new WeldaVia.User(header).GetUserSeq(db).ToString();
+            Assert.StartsWith("{\"Message\":{\"Header\":{\"Type\":\"GetUserSeq\",\"Application\":\"WSMessaging\",", reply);
+            Assert.EndsWith("\"Body\":{\"TableSeq\":2}}}", reply);
+            Assert.EndsWith("\"Body\":{\"TableSeq\":-1}}}", WeldaVia.Database.getTableSeq("Devices", header, db).ToString());
+        }
+
+        [Fact]
+        public void MobileApplicationsAreFoundByNameAndByIdAndAMissingOneIsBlank()
+        {
+            WeldaVia.Database db = new WeldaVia.Database();
+            db.SetupDatabaseConnection();
+            foreach (string name in new[] { "Timesheets", "WSMessaging" })
+                db.db.ExecuteCommand("INSERT INTO MobileApplications (MobileApplicationName) VALUES ({0})", name);
+
+            WeldaVia.MobileApplication byName = WeldaVia.MobileApplication.getMobileApplicationObjectByName("WSMessaging", db);
+            WeldaVia.MobileApplication byId = new WeldaVia.MobileApplication(1, db);
+            Assert.Equal(new object[] { 2L, "WSMessaging", 1L, "Timesheets" }, new object[] { byName.MobileApplicationID, byName.MobileApplicationName, byId.MobileApplicationID, byId.MobileApplicationName });
+            foreach (WeldaVia.MobileApplication missing in new[] { WeldaVia.MobileApplication.getMobileApplicationObjectByName("Stores", db), new WeldaVia.MobileApplication(3, db) })
+                Assert.Equal(new object[] { -1L, "" }, new object[] { missing.MobileApplicationID, missing.MobileApplicationName });
+        }
     }
 }
