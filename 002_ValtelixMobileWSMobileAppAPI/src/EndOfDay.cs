@@ -259,6 +259,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 				}
 
 				SetObjectsForSave(db);
+				if (tEndOfDaySave != null)
+					tEndOfDaySave.TimesheetFK = this.tEndOfDay.TimesheetFK;
 				db.WS_DRS.SubmitChanges();
 
 				SetListObjectsForSave(db, tEndOfDaySave);
