@@ -400,8 +400,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     foreach (TJob ttableItem in ttable)
                         tSave = ttableItem;
                 }
-                // When no row has this JobPK nothing is copied, yet SubmitChanges and
-                // SetListObjectsForSave still run with tSave null.
+                // When no row has this JobPK nothing is saved and an exception is thrown.
+                if (tSave == null)
+                    throw new Exception("Cannot save Job: no row matches its Token");
                 if (tSave != null)
                 {
                     // Copy leaves TStamp out, so the row keeps the database-generated value
@@ -452,8 +453,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     }
                 }
 
-                 // From here Token reads from tSave; if no row matched Token, tSave is null and
-                 // Token becomes unusable on the next call.
+                 // From here Token reads from tSave.
                  tJob = tSave;
             }
 
