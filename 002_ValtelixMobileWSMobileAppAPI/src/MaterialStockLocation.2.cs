@@ -236,9 +236,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
 
                 db.WS_DRS.SubmitChanges();
-                // When no row was found this sets the held row to null, and the following Token
-                // read will throw.
-                tMaterialStockLocation = tmasl;         // this will be a newly gathered tMaterialStockLocation, so we shouldn't copy the values back over
+                // When no row was found the held row is kept as it was.
+                if (tmasl != null)
+                    tMaterialStockLocation = tmasl;         // this will be a newly gathered tMaterialStockLocation, so we shouldn't copy the values back over
             }
 
             return Token;
