@@ -121,8 +121,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         tmao = item;
                 }
 
-                // If no row has this id, nothing is changed and tWhiteList ends up null after the
-                // assignment below.
+                // If no row has this id, nothing is changed and tWhiteList is left as it was.
                 if (tmao != null)
                 {
                     // Copy runs before the archive rule and the new UpdatedDate, so those two take
@@ -134,7 +133,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 db.OMC.SubmitChanges();
 
-                this.tWhiteList = tmao;
+                if (tmao != null) this.tWhiteList = tmao;
             }
 
             return this.Token;
