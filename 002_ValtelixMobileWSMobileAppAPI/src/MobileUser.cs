@@ -257,7 +257,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 SaveOMCUser(db);
 
-                tMobileUser = tobj;
+                if (tobj != null)
+                    tMobileUser = tobj;
             }
 
             return this.Token;
