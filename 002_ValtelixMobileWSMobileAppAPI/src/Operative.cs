@@ -94,7 +94,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     ttheOperative.DateModified = DateTime.Now;
 				}
 				db.WS_DRS.SubmitChanges();
-                tOperative = ttheOperative;
+                if (ttheOperative != null)
+                    tOperative = ttheOperative;
 			}
 			return this.Token;
 		}
