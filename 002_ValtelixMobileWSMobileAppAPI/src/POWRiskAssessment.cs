@@ -65,8 +65,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 var tQuery = from ttable in db.POWRiskAssessmentTable
                              where ttable.POWRiskAssmentPK == this.Token
                              select ttable;
-                // If no row matches, t1 stays null and is stored below, so later property access
-                // throws.
+                // If no row matches, t1 stays null and the held record is kept as it is.
                 if (tQuery != null) foreach (TPOWRiskAssessment t in tQuery) t1 = t;
                 if (t1 != null)
                 {
@@ -75,7 +74,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     t1.DateModified = System.DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                this.tPOWRiskAssessment = t1;
+                if (t1 != null) this.tPOWRiskAssessment = t1;
             }
             return this.Token;
         }
