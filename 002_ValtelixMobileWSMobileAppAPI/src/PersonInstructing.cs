@@ -152,7 +152,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     updateLogEntry.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tPersonInstructing = updateLogEntry;
+                if (updateLogEntry != null)
+                    tPersonInstructing = updateLogEntry;
             }
             return Token;
         }
