@@ -298,9 +298,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 // Save this object
                 db.WS_DRS.SubmitChanges();
-                // Becomes null if the key was not found, which makes the Token read just after
-                // fail.
-                tRoadliningItem = tRoadliningItem1;
+                // Kept as it was if the key was not found.
+                if (tRoadliningItem1 != null)
+                    tRoadliningItem = tRoadliningItem1;
             }
             return (Token);
         }
