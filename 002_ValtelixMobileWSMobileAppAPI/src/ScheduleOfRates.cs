@@ -257,9 +257,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 // Save this object
                 db.WS_DRS.SubmitChanges();
-                // If the row was not found this sets the current row to null, and the Token read
-                // on the next line would then fail.
-                tScheduleOfRates = tScheduleOfRates1;
+                // If the row was not found the current row is kept as it was.
+                if (tScheduleOfRates1 != null) tScheduleOfRates = tScheduleOfRates1;
             }
             return (Token);
         }
