@@ -17,8 +17,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         #region CTORS
         public Sequence(DatabaseManager dbm) { Reload(dbm); }
         /// <summary>
-        /// Opens and disposes its own DatabaseManager, so the query built during Reload belongs to
-        /// a connection already disposed when GetSequence later runs.
+        /// Opens and disposes its own DatabaseManager, so Reload loads the rows into memory before
+        /// that connection is disposed.
         /// </summary>
         public Sequence() { Reload(); }
         #endregion
@@ -29,6 +29,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             try
             {
                 Reload(dbm);
+                tableQuery = tableQuery.ToList().AsQueryable();
             }
             finally { dbm.Dispose(); }
         }
