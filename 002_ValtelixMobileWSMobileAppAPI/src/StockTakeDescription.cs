@@ -154,8 +154,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                          where T.StockTakeDescriptionPK == this.Token
                          select T;
 
-                // If no row matches this Token, tdb stays null and is assigned back below. After
-                // that, Token and the other properties read through a null reference.
+                // If no row matches this Token, tdb stays null and the wrapper keeps its current
+                // row, so Token and the other properties stay readable.
                 if (ttable != null)
                 {
                     foreach (TStockTakeDescription tt in ttable)
@@ -173,7 +173,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 db.WS_DRS.SubmitChanges();
 
-                tStockTakeDescription = tdb;
+                if (tdb != null)
+                    tStockTakeDescription = tdb;
             }
 
             return this.Token;
