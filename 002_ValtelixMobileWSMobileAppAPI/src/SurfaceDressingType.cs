@@ -137,9 +137,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     tempTT.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                // If no stored row had this key, nothing is written and the held row becomes null,
-                // so later property reads throw.
-                tSurfaceDressingType = tempTT;
+                // If no stored row had this key, nothing is written and the held row is kept as it
+                // was.
+                if (tempTT != null)
+                    tSurfaceDressingType = tempTT;
             }
             return Token;
         }
