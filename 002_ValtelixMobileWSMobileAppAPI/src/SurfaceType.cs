@@ -137,9 +137,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     tempTT.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                // If no stored row had this key, nothing is written and the held row becomes null,
-                // so later property reads throw.
-                tSurfaceType = tempTT;
+                // If no stored row had this key, nothing is written and the held row is kept.
+                if (tempTT != null)
+                    tSurfaceType = tempTT;
             }
             return Token;
         }
