@@ -376,8 +376,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             _DataInfos = new List<DataInfo>();
             IQueryable<TDataInfo> llDataInfo = null;
 
-            // With an empty DataUUID this returns every data row that also has an empty UUID.
-            llDataInfo = from ttable in db.DataInfoTable where ttable.UUID == tTimesheet.DataUUID select ttable;
+            // With an empty DataUUID no data rows are loaded.
+            if (tTimesheet.DataUUID != Guid.Empty)
+                llDataInfo = from ttable in db.DataInfoTable where ttable.UUID == tTimesheet.DataUUID select ttable;
 
             if (llDataInfo != null)
             {
