@@ -616,6 +616,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 					// before the foreign keys and DateModified are set again from the linked
 					// objects.
 					tSave.Copy(tDRS);
+					tSave.JobFK = _Job != null ? _Job.Token : 0;
 					tSave.OperativeFK = _Operative != null ? _Operative.Token : 0;
 
 					if (_WeatherCondition == null || _WeatherCondition.Token <= 0)
