@@ -243,8 +243,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                          where T.WaitingTimeReasonPK == this.Token
                          select T;
 
-                // No match leaves tdb null. That null is stored below, and Token then dereferences
-                // it.
+                // No match leaves tdb null. The wrapper then keeps its own row below.
                 if (ttable != null)
                 {
                     foreach (TWaitingTimeReason tt in ttable)
@@ -261,7 +260,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 db.WS_DRS.SubmitChanges();
 
-                tWaitingTimeReason = tdb;
+                if (tdb != null)
+                    tWaitingTimeReason = tdb;
             }
 
             return this.Token;
