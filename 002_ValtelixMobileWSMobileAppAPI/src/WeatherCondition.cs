@@ -275,9 +275,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 db.WS_DRS.SubmitChanges();
 
-                // Becomes null when no row has this token, and after that Token and the other
-                // properties throw.
-                tWeatherCondition = updateTRow;
+                // Stays as it was when no row has this token, so Token and the other properties
+                // still work.
+                if (updateTRow != null)
+                    tWeatherCondition = updateTRow;
             }
             return Token;
         }
