@@ -178,7 +178,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     t.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tPlant = t;
+                if (t != null)
+                    tPlant = t;
             }
             return Token;
         }
@@ -481,7 +482,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     t.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tLabourVariationReason = t;
+                if (t != null)
+                    tLabourVariationReason = t;
             }
             return Token;
         }
