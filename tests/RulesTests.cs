@@ -31,7 +31,7 @@ namespace Backend.Tests
         {
             DateTime when = new DateTime(2026, 3, 4, 15, 6, 7);
             Assert.Equal("2026-03-04T15:06:07", DateTimeConvert.DateTimeToISO(when));
-            Assert.StartsWith("Mar 04, 2026 03:06:07 ", DateTimeConvert.DateTimeToMobileString(when));
+            Assert.StartsWith("Mar 04, 2026 15:06:07 ", DateTimeConvert.DateTimeToMobileString(when));
         }
 
         [Fact]

@@ -7,7 +7,7 @@ namespace WeldaVia
     {
         public static String DateTimeToMobileString(DateTime dateTime)
         {
-            return dateTime.ToString("MMM dd, yyyy hh:mm:ss zz");
+            return dateTime.ToString("MMM dd, yyyy HH:mm:ss zz");
         }
 
         public static String DateTimeToISO(DateTime dateTime)
