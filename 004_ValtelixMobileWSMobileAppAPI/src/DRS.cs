@@ -461,8 +461,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     // including the key and the modified date. The foreign keys and DateModified
                     // are then set again below.
                     ttmp.Copy(tDRS);
-                    // JobFK is not set again on update, so the value Copy brought across from tDRS
-                    // is the one that stays.
+                    // JobFK is set again on update from the current Job, as on insert.
+                    ttmp.JobFK = _Job != null ? _Job.Token : 0;
                     ttmp.OperativeFK = _Operative != null ? _Operative.Token : 0;
 
                     if (_WeatherCondition != null && _WeatherCondition.Token > 0) ttmp.WeatherConditionFK = _WeatherCondition.Token; else ttmp.WeatherConditionFK = null;
