@@ -261,9 +261,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 					tSave.Copy(this.tTimesheetDRSOperative);
 					tSave.DateModified = DateTime.Now;
 				}
-				// Runs after Copy, so DRSOperativeFK changes on the wrapped row only, not on the
-				// tracked row about to be submitted.
+				// Runs after Copy, so the refreshed DRSOperativeFK is copied onto the tracked row
+				// before it is submitted.
 				this.SetObjectsForSave(db);
+				if (tSave != null) tSave.DRSOperativeFK = this.tTimesheetDRSOperative.DRSOperativeFK;
 
 				db.WS_DRS.SubmitChanges();
 			}
