@@ -229,8 +229,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 						tWork = t;
 				}
 
-				// A job deleted since loading leaves tWork null; SetListObjectsForSave then fails
-				// on tSave.JobPK with a NullReferenceException.
+				// A job deleted since loading leaves tWork null; the save then stops with an
+				// exception and this object keeps its data.
+				if (tWork == null) throw new Exception("Cannot save Job: the stored row no longer exists");
 				if (tWork != null) {
 					tWork.Copy(this.tJob);
 					tWork.DateModified = DateTime.Now;
@@ -299,7 +300,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 if (tSave.IsArchived == true) scheduleOfRates.IsArchived = true;
                 scheduleOfRates.Save(db);
             }
-            // Reloads so the list holds only unarchived rows with their keys from the database.
+            // Reloads so the list holds only unarchived rows with their keys from the database,
+            // looked up by the saved row's key.
+            this.tJob = tSave;
             this.LoadScheduleOfRatess(db, _ScheduleOfRatess);
         }
 
