@@ -112,14 +112,15 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 						tWork = t;
 				}
 
-				// If the row was deleted meanwhile, tWork is null, nothing is written, and Token
-				// becomes unreadable because tLabourVariationReason is null.
+				// If the row was deleted meanwhile, tWork is null, nothing is written, and the
+				// object keeps its current values.
 				if (tWork != null) {
 					tWork.Copy(tLabourVariationReason);
 					tWork.DateModified = DateTime.Now;
 				}
 				db.WS_DRS.SubmitChanges();
-				tLabourVariationReason = tWork;
+				if (tWork != null)
+					tLabourVariationReason = tWork;
 			}
 			return Token;
 		}
