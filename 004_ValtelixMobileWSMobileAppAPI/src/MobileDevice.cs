@@ -160,7 +160,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 // update...
                 db.OMC.SubmitChanges();
-                this.tWhiteList = tmOb; // rather than set to a newly inserted record - let client work with last saved record.
+                if (tmOb != null)
+                    this.tWhiteList = tmOb; // rather than set to a newly inserted record - let client work with last saved record.
             }
             // return token
             return this.Token;
@@ -423,7 +424,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 // update...
                 db.WS_DRS.SubmitChanges();
-                this.tIncident = tmOb; // rather than set to a newly inserted record - let client work with last saved record.
+                if (tmOb != null)
+                    this.tIncident = tmOb; // rather than set to a newly inserted record - let client work with last saved record.
             }
             // return token
             return this.Token;
