@@ -177,8 +177,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 db.WS_DRS.SubmitChanges();
 
-                // If the row was not found, this leaves the held row null, and Token then throws.
-                this.tOperative = toperative;
+                // If the row was not found, the held row is kept as it is.
+                if (toperative != null)
+                    this.tOperative = toperative;
             }
 
             return this.Token;
