@@ -170,9 +170,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 
                 db.WS_DRS.SubmitChanges();
-                // If the row no longer exists this becomes null, and the next access to Token
-                // throws.
-                tPOWRiskAssessment = db_ttable;
+                // If the row no longer exists, the held row is kept.
+                if (db_ttable != null)
+                    tPOWRiskAssessment = db_ttable;
             }
 
             return Token;
