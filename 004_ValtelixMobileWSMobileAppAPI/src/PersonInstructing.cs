@@ -227,7 +227,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     tmao.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tPersonInstructing = tmao;
+                if (tmao != null)
+                    tPersonInstructing = tmao;
             }
 
             // Read after the field is replaced, so an insert returns the newly generated key.
