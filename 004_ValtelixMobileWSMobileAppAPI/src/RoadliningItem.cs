@@ -187,8 +187,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         t = titem;
                 }
 
-                // If the row has gone from the database, nothing is changed, and t stays null when
-                // it is assigned below.
+                // If the row has gone from the database, nothing is changed, and the held row is
+                // kept as it is.
                 if (t != null)
                 {
                     // Copy includes the primary key, which is the same value here because the row
@@ -200,7 +200,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 //Perform the Update
                 db.WS_DRS.SubmitChanges();
 
-                this.tRoadliningItem = t;
+                if (t != null)
+                    this.tRoadliningItem = t;
             }
 
             return this.Token;
