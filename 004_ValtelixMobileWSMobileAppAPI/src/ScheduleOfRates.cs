@@ -171,9 +171,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 //Perform the Update
                 db.WS_DRS.SubmitChanges();
 
-                // t is null if the row was not found, and then Token reads through a null row in
-                // the next statement.
-                this.tScheduleOfRates = t;
+                // t is null if the row was not found, and then the held row is kept so Token
+                // stays readable.
+                if (t != null)
+                    this.tScheduleOfRates = t;
             }
 
             return this.Token;
