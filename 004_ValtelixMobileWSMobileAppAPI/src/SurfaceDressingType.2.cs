@@ -211,9 +211,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
 
                 db.WS_DRS.SubmitChanges();
-                // The tracked row replaces the held record, so later property reads reflect what
-                // was stored.
-                tSurfaceDressingType = t;
+                // The tracked row, when found, replaces the held record, so later property reads
+                // reflect what was stored.
+                if (t != null) tSurfaceDressingType = t;
             }
             return Token;
         }
