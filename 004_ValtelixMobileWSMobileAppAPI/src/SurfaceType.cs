@@ -205,7 +205,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
 
                 db.WS_DRS.SubmitChanges();
-                tSurfaceType = t;
+                if (t != null) tSurfaceType = t;
             }
             return Token;
         }
