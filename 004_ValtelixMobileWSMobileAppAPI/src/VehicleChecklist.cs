@@ -289,8 +289,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         dbtSave = dc;
                 }
 
-                // If the row has gone, nothing is updated, and the null row is kept, so Token then
-                // fails.
+                // If the row has gone, nothing is updated and the in-memory row is kept.
                 if (dbtSave != null)
                 {
                     dbtSave.Copy (tVehicleChecklist);
@@ -301,7 +300,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
 
 				db.WS_DRS.SubmitChanges();
-                tVehicleChecklist = dbtSave;
+                if (dbtSave != null)
+                    tVehicleChecklist = dbtSave;
             }
             return Token;
         }
