@@ -112,15 +112,16 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         result = r;
                 }
 
-                // When no stored row matches, nothing is changed, but the held row is still
-                // replaced by null below, so any later property access on this object fails.
+                // When no stored row matches, nothing is changed and the held row is kept as it
+                // is, so the object stays usable.
                 if (result != null)
                 {
                     result.Copy(this.tVehicleChecklistReasonFailed);
                     result.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                this.tVehicleChecklistReasonFailed = result;
+                if (result != null)
+                    this.tVehicleChecklistReasonFailed = result;
             }
             // Read after the held row is replaced, so on insert this is the newly generated key.
             return this.Token;
