@@ -111,8 +111,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         result = r;
                 }
 
-                // When no stored row matches, the held row becomes null below and later property
-                // access fails.
+                // When no stored row matches, the held row is kept as it is.
                 if (result != null)
                 {
                     result.Copy(this.tVehiclePlant);
@@ -122,7 +121,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     result.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                this.tVehiclePlant = result;
+                if (result != null)
+                    this.tVehiclePlant = result;
             }
             return this.Token;
         }
