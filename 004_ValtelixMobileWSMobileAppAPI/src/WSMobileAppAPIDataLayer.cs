@@ -302,7 +302,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             catch (Exception ex) 
             {
                 Console.WriteLine(ex.ToString());
-                rStr = "UNABLE TO HASH PASSWORD ATTEMPT";
+                throw;
             }
 
             //STEP 5.
@@ -560,6 +560,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             try
             {
                 this.Reload(dbm);
+                tableQuery = tableQuery.ToList().AsQueryable();
             }
             finally
             {
