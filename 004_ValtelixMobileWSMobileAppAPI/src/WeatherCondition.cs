@@ -97,8 +97,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
       }
       else
       {
-        // If the token matches no row, t stays null and replaces the held row, so a later Token
-        // read on this object throws.
+        // If the token matches no row, t stays null and the held row is kept as it is.
         TWeatherCondition t = null;
         IQueryable<TWeatherCondition> q = null;
         q = from ttable in db.WeatherConditionTable where (ttable.WeatherConditionPK == Token) select ttable;
@@ -113,7 +112,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
           t.DateModified = DateTime.Now;
         }
         db.WS_DRS.SubmitChanges();
-        tWeatherCondition = t;
+        if (t != null)
+          tWeatherCondition = t;
       }
 
       return Token;
