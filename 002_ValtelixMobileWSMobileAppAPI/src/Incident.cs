@@ -197,9 +197,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 // submit the change to the database.
                 db.WS_DRS.SubmitChanges();
-                // If no row matched the token, this sets tIncident to null and the Token read that
-                // follows throws.
-                tIncident = t2;
+                // If no row matched the token, tIncident is kept as it was.
+                if (t2 != null)
+                    tIncident = t2;
             }
             return Token;
         }

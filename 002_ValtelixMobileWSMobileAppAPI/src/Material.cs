@@ -72,8 +72,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         qSave = _q;
                 }
 
-                // If the row no longer exists, qSave stays null and SetListObjectsForSave throws a
-                // NullReferenceException when the first stock location reads tSave.MaterialPK.
+                // If the row no longer exists nothing is saved and an exception is thrown.
+                if (qSave == null)
+                    throw new Exception("Cannot save Material: no row matches its Token");
                 if (qSave != null)
                 {
                     qSave.Copy(tMaterial);

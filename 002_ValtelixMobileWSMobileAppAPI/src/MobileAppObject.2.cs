@@ -166,13 +166,14 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 if (ttableList != null)
                     foreach (var ttable in ttableList)
                         tSave = ttable;
+                // If the row was not found nothing is saved and an exception is thrown.
+                if (tSave == null)
+                    throw new Exception("Cannot save Vehicle: no row matches its Token");
                 if (tSave != null)
                 {
                     tSave.Copy(tVehicle);
                     tSave.DateModified = DateTime.Now;
                 }
-                // If the row was not found tSave is null here and is passed on to
-                // SetListObjectsForSave, which reads tSave.VehiclePK.
                 db.WS_DRS.SubmitChanges();
                 SetListObjectsForSave(db, tSave);
                 tVehicle = tSave;
@@ -441,15 +442,15 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 if (ttableList != null)
                     foreach (var ttable in ttableList)
                         tSave = ttable;
-                // If the row is not found, nothing is copied and tSurfaceCondition becomes null
-                // after the submit.
+                // If the row is not found, nothing is copied and tSurfaceCondition is kept.
                 if (tSave != null)
                 {
                     tSave.Copy(tSurfaceCondition);
                     tSave.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tSurfaceCondition = tSave;
+                if (tSave != null)
+                    tSurfaceCondition = tSave;
             }
             return this.Token;
         }

@@ -143,7 +143,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     updateNonProductiveJob.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tNonProductiveJob = updateNonProductiveJob;
+                if (updateNonProductiveJob != null)
+                    tNonProductiveJob = updateNonProductiveJob;
             }
             return Token;
         }

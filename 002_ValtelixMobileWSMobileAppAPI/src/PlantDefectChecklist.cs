@@ -163,7 +163,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 db.WS_DRS.SubmitChanges();
 
-                tPlantDefectChecklist = tobj;
+                if (tobj != null)
+                    tPlantDefectChecklist = tobj;
             }
 
             return this.Token;

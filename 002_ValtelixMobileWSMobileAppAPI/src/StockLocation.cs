@@ -242,7 +242,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     ttable.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tStockLocation = ttable;
+                if (ttable != null)
+                    tStockLocation = ttable;
             }
             return Token;
         }

@@ -129,7 +129,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     ttperson.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tVehicleChecklist = ttperson;
+                if (ttperson != null)
+                    tVehicleChecklist = ttperson;
             }
             return Token;
         }

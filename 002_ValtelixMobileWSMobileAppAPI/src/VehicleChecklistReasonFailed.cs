@@ -107,9 +107,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     ttable.DateModified = System.DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                // If no stored row matched, ttable is null here and the following Token read
-                // throws NullReferenceException.
-                tVehicleChecklistReasonFailed = ttable;
+                // If no stored row matched, the held row is kept.
+                if (ttable != null)
+                    tVehicleChecklistReasonFailed = ttable;
             }
             return Token;
         }

@@ -196,8 +196,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     ttable.DateModified = DateTime.Now;                    
                 }
                 db.WS_DRS.SubmitChanges();
-                // If no row matched, ttable is null here, and Token is then read from a null row.
-                tVehiclePlant = ttable;
+                // If no row matched, the held row is kept.
+                if (ttable != null)
+                    tVehiclePlant = ttable;
             }
             return Token;
         }
