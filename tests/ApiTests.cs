@@ -29,6 +29,7 @@ namespace Backend.Tests
             Material material = new Material { MaterialName = "Beads", Unit = "kg", MaterialType = (EMaterialType)2, HasBoilerStock = true, BatchNoRequired = true };
             material.MaterialStockLocations.Add(new MaterialStockLocation { StockLocation = depot });
             int token = MobileAppAPI.SetMobileObject(material);
+            Assert.Single(material.MaterialStockLocations);
 
             Material read = (Material)MobileAppAPI.GetMobileObject(typeof(Material), token);
             Assert.Equal(new object[] { "Beads", "kg", (EMaterialType)2, true, true, "Main depot" },

@@ -26,6 +26,7 @@ namespace Backend.Tests
             Job job = new Job { JobDate = new DateTime(2026, 5, 1), CustomerName = "County", OrderNo = "PO-7", Site = "A38", JobCode = "J1", FixedBonusRate = 12.5m };
             job.ScheduleOfRates.Add(new ScheduleOfRates { RoadliningItem = (RoadliningItem)MobileAppAPI.GetMobileObject(typeof(RoadliningItem), item.Token) });
             int token = MobileAppAPI.SetMobileObject(job);
+            Assert.Single(job.ScheduleOfRates);
 
             Job read = (Job)MobileAppAPI.GetMobileObject(typeof(Job), token);
             Assert.Equal(new object[] { new DateTime(2026, 5, 1), "County", "PO-7", "A38", "J1", 12.5m },

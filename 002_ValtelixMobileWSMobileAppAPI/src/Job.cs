@@ -480,7 +480,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             }
 
             // Reloads from the database so the list holds saved state, with keys and with archived
-            // rows removed.
+            // rows removed, looked up by the saved row's key.
+            tJob = tSave;
             LoadScheduleOfRatess(db, _ScheduleOfRatess);
         }
 

@@ -54,8 +54,6 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 // Submitting here fills in the generated MaterialPK before the stock locations are
                 // linked to it.
                 db.WS_DRS.SubmitChanges();
-                // Runs before tMaterial is replaced, but q already carries the new key, so the
-                // stock-location reload looks it up by q.MaterialPK.
                 SetListObjectsForSave(db, q);
 
                 tMaterial = q;
@@ -110,6 +108,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 o.Save(db);
             }
+            tMaterial = tSave;
             LoadMaterialStockLocations(db, _MaterialStockLocations);
         }
 

@@ -202,6 +202,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 vehicleplant.Save(db);
             }
             //Must reload VehiclePlants after save, since VehiclePlant.Save may have changed its VehicleFK
+            tVehicle = tSave;
             LoadVehiclePlants(db, this._VehiclePlants);
         }
 
