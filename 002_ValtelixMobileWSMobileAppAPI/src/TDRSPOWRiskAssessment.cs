@@ -277,6 +277,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             _DataInfos = new List<DataInfo>();
             var tran1 = (from ttable in db.DataInfoTable
                          where ttable.UUID == tDRSPOWRiskAssessment.DataUUID
+                         && ttable.UUID != Guid.Empty
                          && ttable.DataTypeFK == 7
                          select ttable);
             if (tran1 != null)

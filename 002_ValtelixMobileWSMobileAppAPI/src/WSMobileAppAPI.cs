@@ -392,10 +392,11 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
 			#region DataInfos
 			// Data infos are matched on the report's DataUUID, not on its primary key; every row
-			// that shares that UUID is loaded.
+			// that shares that UUID is loaded, and none when it is empty.
 			_DataInfos = new List<DataInfo>();
 			IQueryable<TDataInfo> res_DataInfos = null;
-			res_DataInfos = from ttable in db.DataInfoTable
+			if (tDRS.DataUUID != Guid.Empty)
+				res_DataInfos = from ttable in db.DataInfoTable
 							  where ttable.UUID == tDRS.DataUUID
 							  select ttable;
 			if (res_DataInfos != null)
