@@ -226,13 +226,13 @@ namespace Valtelix.Mobile.WSMobileAppAPI {
 						ttable = ttable_;
 				}
 				if(ttable != null) {
-					// This copies the foreign key as it stands before SetObjectsForSave runs. A
-					// DRSOperativeFK changed below reaches the tracked row only if that row is
-					// this same instance.
+					// This copies the foreign key as it stands before SetObjectsForSave runs, so
+					// the refreshed DRSOperativeFK is set on the tracked row after it.
 					ttable.Copy(tTimesheetDRSOperative);
 					ttable.DateModified = DateTime.Now;
 				}
 				SetObjectsForSave(db);
+				if(ttable != null) ttable.DRSOperativeFK = tTimesheetDRSOperative.DRSOperativeFK;
 				db.WS_DRS.SubmitChanges();
 			}
 			return Token;
