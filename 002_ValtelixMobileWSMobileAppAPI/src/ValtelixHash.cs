@@ -54,7 +54,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             catch (Exception ex)
             {
                 Console.WriteLine(ex.ToString());
-                output = "UNABLE TO HASH PASSWORD ATTEMPT";
+                throw;
             }
             return output;
         }
