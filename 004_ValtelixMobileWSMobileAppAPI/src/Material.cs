@@ -170,6 +170,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 					foreach (TMaterial t in tlist)
 						toSave = t;
 				}
+				if (toSave == null)
+					throw new Exception("Cannot save Material: no row matches its Token");
 				if (toSave != null)
 				{
 					toSave.Copy(tMaterial);
@@ -197,6 +199,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 					obj.IsArchived = true;
                 obj.Save(db);
 			}
+			tMaterial = tSave;
 			LoadMaterialStockLocations(db, _MaterialStockLocations);
 		}
 		#endregion

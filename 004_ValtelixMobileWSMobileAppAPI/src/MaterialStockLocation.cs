@@ -177,9 +177,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
 
                 db.WS_DRS.SubmitChanges();
-                // The tracked row becomes the wrapped row. If no row matched, t is null and
-                // reading Token afterwards throws NullReferenceException.
-                tMaterialStockLocation = t;
+                // The tracked row becomes the wrapped row. If no row matched, the wrapped row is
+                // kept.
+                if (t != null)
+                    tMaterialStockLocation = t;
             }
             return Token;
         }

@@ -240,7 +240,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
 				SaveOMCUser(db);
 
-				tMobileUser = toSave;
+				if (toSave != null)
+					tMobileUser = toSave;
 			}
 
 			return Token;

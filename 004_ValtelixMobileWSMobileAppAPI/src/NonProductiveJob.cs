@@ -219,7 +219,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     tmao.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                tNonProductiveJob = tmao;
+                if (tmao != null)
+                    tNonProductiveJob = tmao;
             }
 
             // Read after the field is replaced, so an insert returns the new key.

@@ -150,8 +150,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
                 db.WS_DRS.SubmitChanges();
 
-                // If the row was not found, this becomes null and Token then throws.
-                this.tPlant = tplant;
+                // If the row was not found, the held row is kept.
+                if (tplant != null)
+                    this.tPlant = tplant;
             }
 
             return this.Token;

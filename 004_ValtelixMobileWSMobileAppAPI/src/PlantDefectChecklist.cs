@@ -170,8 +170,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     tSave.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                // If no stored row matched, this becomes null and later property reads will fail.
-                tPlantDefectChecklist = tSave;
+                // If no stored row matched, the held row is kept.
+                if (tSave != null)
+                    tPlantDefectChecklist = tSave;
             }
             return Token;
         }

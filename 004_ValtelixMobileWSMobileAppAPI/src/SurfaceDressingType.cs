@@ -136,9 +136,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                     tOldBesetFindType.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                // If no row matched the token, this sets the row object to null and the Token read
-                // on return then throws.
-                this.tSurfaceDressingType = tOldBesetFindType;
+                // If no row matched the token, the row object held so far is kept.
+                if (tOldBesetFindType != null)
+                    this.tSurfaceDressingType = tOldBesetFindType;
             }
             return this.Token;
         }

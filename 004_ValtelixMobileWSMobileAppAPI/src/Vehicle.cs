@@ -239,8 +239,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         dbtSave = dc;
                 }
 
-                // If the row has gone, nothing is copied, dbtSave stays null and the step below is
-                // handed a null record.
+                // If the row has gone, nothing is saved and an exception is thrown.
+                if (dbtSave == null)
+                    throw new Exception("Cannot save Vehicle: no row matches its Token");
                 if (dbtSave != null)
                 {
                     // Copy takes the values from the in-memory row onto the tracked row, so
@@ -278,8 +279,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
                 to.Save(db);
             }
-            // Reloaded so the list holds the keys from the database and drops any link that was
-            // archived in this save.
+            // Reloaded by the saved row's key so the list holds the keys from the database and
+            // drops any link that was archived in this save.
+            tVehicle = tSave;
             LoadVehiclePlants (db, _VehiclePlants);
         }
 

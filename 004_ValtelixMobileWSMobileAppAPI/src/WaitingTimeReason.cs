@@ -114,15 +114,15 @@ namespace Valtelix.Mobile.WSMobileAppAPI
           foreach (TWaitingTimeReason t3 in q)
             t = t3;
         }
-        // If the token matches no row, nothing is copied, t stays null and is assigned to the held
-        // field, so a later Token read on this object throws.
+        // If the token matches no row, nothing is copied and the held field is kept.
         if (t != null)
         {
           t.Copy(tWaitingTimeReason);
           t.DateModified = DateTime.Now;
         }
         db.WS_DRS.SubmitChanges();
-        tWaitingTimeReason = t;
+        if (t != null)
+          tWaitingTimeReason = t;
       }
 
       // After an insert this is the newly generated key.
