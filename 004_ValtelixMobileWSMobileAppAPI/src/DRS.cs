@@ -327,10 +327,11 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             if (tDRS.SurfaceTypeFK > 0) _SurfaceType = new SurfaceType(db, tDRS.SurfaceTypeFK.Value);
 
             // Photos are linked through DataUUID and not through DRSPK. Every DataInfo row that
-            // shares the report's UUID is attached to it.
+            // shares the report's UUID is attached to it, and none when it is empty.
             _DataInfos = new List<DataInfo>();
             IQueryable<TDataInfo> qDataInfo = null;
-            qDataInfo = from ttable in db.DataInfoTable where ttable.UUID == tDRS.DataUUID select ttable;
+            if (tDRS.DataUUID != Guid.Empty)
+                qDataInfo = from ttable in db.DataInfoTable where ttable.UUID == tDRS.DataUUID select ttable;
             if (qDataInfo != null)
             {
                 foreach (TDataInfo ttable in qDataInfo)

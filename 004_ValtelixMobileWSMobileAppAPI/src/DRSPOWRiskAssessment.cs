@@ -128,7 +128,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 			IQueryable<TDataInfo> tDataInfos = null;
 
 			// **MobileToClient**
-			tDataInfos = from ttable in db.DataInfoTable
+			if (tDRSPOWRiskAssessment.DataUUID != Guid.Empty)
+				tDataInfos = from ttable in db.DataInfoTable
 				where ttable.UUID == tDRSPOWRiskAssessment.DataUUID && ttable.DataTypeFK == (int)EDataType.DRSPOWRiskAssessment
 				select ttable;
 

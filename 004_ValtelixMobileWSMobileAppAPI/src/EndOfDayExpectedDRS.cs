@@ -670,6 +670,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 }
 
                 SetObjectsForSave(db);
+                if (ttemp != null)
+                    ttemp.TimesheetFK = tEndOfDay.TimesheetFK;
                 db.WS_DRS.SubmitChanges();
                 SetListObjectsForSave(db, ttemp);
             }

@@ -954,16 +954,16 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
         public override void Copy(TMobileAppObject mo)
         {
-            this.DataPK = ((TData)mo).DataPK;
-            this.DataGUID = ((TData)mo).DataGUID;
-            this.TSequence = ((TData)mo).TSequence;
-            this.UUID = ((TData)mo).UUID;
-            this.FileType = ((TData)mo).FileType;
-            this.FilePath = ((TData)mo).FilePath;
-            this.Title = ((TData)mo).Title;
-            this.Description = ((TData)mo).Description;
-            this.DataTypeFK = ((TData)mo).DataTypeFK;
-            this.DateModified = ((TData)mo).DateModified;
+            this.DataPK = ((TDataInfo)mo).DataPK;
+            this.DataGUID = ((TDataInfo)mo).DataGUID;
+            this.TSequence = ((TDataInfo)mo).TSequence;
+            this.UUID = ((TDataInfo)mo).UUID;
+            this.FileType = ((TDataInfo)mo).FileType;
+            this.FilePath = ((TDataInfo)mo).FilePath;
+            this.Title = ((TDataInfo)mo).Title;
+            this.Description = ((TDataInfo)mo).Description;
+            this.DataTypeFK = ((TDataInfo)mo).DataTypeFK;
+            this.DateModified = ((TDataInfo)mo).DateModified;
         }
 
         public override void Clear()

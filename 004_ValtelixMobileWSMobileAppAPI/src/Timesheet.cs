@@ -328,8 +328,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 			this._DataInfos = new List<DataInfo>();
 			IQueryable<TDataInfo> pAo1Table = null;
 			// Attached data is matched by DataUUID rather than by a foreign key to this timesheet,
-			// so every timesheet sharing a DataUUID sees the same DataInfo rows.
-			pAo1Table = from ttable in db.DataInfoTable
+			// so every timesheet sharing a DataUUID sees the same DataInfo rows; with an empty
+			// DataUUID none are loaded.
+			if (this.tTimesheet.DataUUID != Guid.Empty)
+				pAo1Table = from ttable in db.DataInfoTable
 					   where ttable.UUID == this.tTimesheet.DataUUID
 					   select ttable;
 			if (pAo1Table != null)
