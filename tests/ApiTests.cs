@@ -111,6 +111,18 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void SavingAReferenceRowThatTidyUpDeletedLeavesTheObjectUsable()
+        {
+            WeatherCondition rain = new WeatherCondition { WeatherConditionName = "Rain" };
+            int token = MobileAppAPI.SetMobileObject(rain);
+            MobileAppAPI.RemoveMobileObject(rain);
+            Assert.Empty(MobileAppAPI.TidyUp(EMobileAppDirection.ClientToMobile, DateTime.Now));
+
+            Assert.Equal(token, MobileAppAPI.SetMobileObject(rain));
+            Assert.Equal("Rain", rain.WeatherConditionName);
+        }
+
+        [Fact]
         public void TidyUpDeletesArchivedJobsNoDRSNamesAndRemovedReportsOlderThanTheCutOff()
         {
             HostTests.Enrol();
