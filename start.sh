@@ -15,8 +15,8 @@ port=${1:-8080}
 
 dotnet build "$root/Backend.slnx" -c Release -v quiet -nologo
 mkdir -p "$run/site/bin" "$run/data" "$run/logs"
-cp "$root"/003_WeldaVia/site/* "$run/site/"
-cp "$root"/001_WSMessaging/bin/Release/net48/*.dll "$root"/stubs/System.Data.SqlServerCe/bin/Release/net48/*.dll "$run/site/bin/"
+cp "$root"/WeldaVia/site/* "$run/site/"
+cp "$root"/WSMessaging/bin/Release/net48/*.dll "$root"/stubs/System.Data.SqlServerCe/bin/Release/net48/*.dll "$run/site/bin/"
 for db in WS_DRS Management; do
   [ -f "$run/data/$db.sdf" ] || sqlite3 "$run/data/$db.sdf" ".read $root/db/$db.sql"
 done
