@@ -221,8 +221,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 select ttable;
             if (t != null)
             {
-                foreach (TPlantDefectChecklistCheck tPlantVehicle in t)
-                    Load(db, tPlantVehicle);
+                foreach (TPlantDefectChecklistCheck tCheck in t)
+                    Load(db, tCheck);
             }
         }
 
@@ -238,8 +238,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 select ttable;
             if (t != null)
             {
-                foreach (TPlantDefectChecklistCheck tPlantVehicle in t)
-                    Load(db, tPlantVehicle);
+                foreach (TPlantDefectChecklistCheck tCheck in t)
+                    Load(db, tCheck);
             }
         }
 
@@ -315,8 +315,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         override internal void Remove(Database db)
         {
-            foreach (PlantDefectChecklistCheckDefect tPlantVehicle in _PlantDefectChecklistCheckDefects)
-                tPlantVehicle.Remove(db);
+            foreach (PlantDefectChecklistCheckDefect tCheck in _PlantDefectChecklistCheckDefects)
+                tCheck.Remove(db);
             db.PlantDefectChecklistCheckTable.DeleteOnSubmit(tPlantDefectChecklistCheck);
             db.WS_DRS.SubmitChanges();
         }
@@ -326,46 +326,46 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         override internal IList<MobileAppObject> GetList(Database db)
         {
-            IList<MobileAppObject> tVehicleList = new List<MobileAppObject>();
+            IList<MobileAppObject> tCheckList = new List<MobileAppObject>();
             IQueryable<TPlantDefectChecklistCheck> t = null;
             t = from ttable in db.PlantDefectChecklistCheckTable
                 select ttable;
             if (t != null)
             {
-                foreach (TPlantDefectChecklistCheck tVehicle in t)
-                    tVehicleList.Add(new PlantDefectChecklistCheck(db, tVehicle));
+                foreach (TPlantDefectChecklistCheck tCheck in t)
+                    tCheckList.Add(new PlantDefectChecklistCheck(db, tCheck));
             }
-            return tVehicleList;
+            return tCheckList;
         }
 
         override internal IList<MobileAppObject> GetList(Database db, int sinceToken)
         {
-            IList<MobileAppObject> tVehicleList = new List<MobileAppObject>();
+            IList<MobileAppObject> tCheckList = new List<MobileAppObject>();
             IQueryable<TPlantDefectChecklistCheck> t = null;
             t = from ttable in db.PlantDefectChecklistCheckTable
                 where ttable.PlantDefectChecklistCheckPK >= sinceToken
                 select ttable;
             if (t != null)
             {
-                foreach (TPlantDefectChecklistCheck tVehicle in t)
-                    tVehicleList.Add(new PlantDefectChecklistCheck(db, tVehicle));
+                foreach (TPlantDefectChecklistCheck tCheck in t)
+                    tCheckList.Add(new PlantDefectChecklistCheck(db, tCheck));
             }
-            return tVehicleList;
+            return tCheckList;
         }
 
         override internal IList<MobileAppObject> GetList(Database db, DateTime sinceModifiedDate)
         {
-            IList<MobileAppObject> tVehicleList = new List<MobileAppObject>();
+            IList<MobileAppObject> tCheckList = new List<MobileAppObject>();
             IQueryable<TPlantDefectChecklistCheck> t = null;
             t = from ttable in db.PlantDefectChecklistCheckTable
                 where ttable.DateModified >= sinceModifiedDate
                 select ttable;
             if (t != null)
             {
-                foreach (TPlantDefectChecklistCheck tVehicle in t)
-                    tVehicleList.Add(new PlantDefectChecklistCheck(db, tVehicle));
+                foreach (TPlantDefectChecklistCheck tCheck in t)
+                    tCheckList.Add(new PlantDefectChecklistCheck(db, tCheck));
             }
-            return tVehicleList;
+            return tCheckList;
         }
     }
 }

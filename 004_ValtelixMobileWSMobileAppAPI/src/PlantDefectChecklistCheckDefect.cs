@@ -22,25 +22,25 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         {
             // Stays 0 until the first Save inserts the row, and Save relies on that to choose
             // insert or update.
-            get { return tPlantVehicleDefect.PlantDefectChecklistDefectPK; }
+            get { return tPlantDefectChecklistDefect.PlantDefectChecklistDefectPK; }
         }
 
         public string PlantDefectChecklistDefectGUID
         {
-            get { return FromGuid(tPlantVehicleDefect.PlantDefectChecklistDefectGUID); }
-            set { tPlantVehicleDefect.PlantDefectChecklistDefectGUID = ToGuid(value); }
+            get { return FromGuid(tPlantDefectChecklistDefect.PlantDefectChecklistDefectGUID); }
+            set { tPlantDefectChecklistDefect.PlantDefectChecklistDefectGUID = ToGuid(value); }
         }
 
         public int TSequence
         {
-            get { return tPlantVehicleDefect.TSequence; }
-            set { tPlantVehicleDefect.TSequence = value; }
+            get { return tPlantDefectChecklistDefect.TSequence; }
+            set { tPlantDefectChecklistDefect.TSequence = value; }
         }
 
         internal int PlantDefectChecklistCheckFK
         {
-            get { return tPlantVehicleDefect.PlantDefectChecklistCheckFK; }
-            set { tPlantVehicleDefect.PlantDefectChecklistCheckFK = value; }
+            get { return tPlantDefectChecklistDefect.PlantDefectChecklistCheckFK; }
+            set { tPlantDefectChecklistDefect.PlantDefectChecklistCheckFK = value; }
         }
 
         public PlantDefectChecklist PlantDefectChecklist
@@ -51,16 +51,16 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
         public string PlantDefectOther
         {
-            get { return tPlantVehicleDefect.PlantDefectOther; }
-            set { tPlantVehicleDefect.PlantDefectOther = value; }
+            get { return tPlantDefectChecklistDefect.PlantDefectOther; }
+            set { tPlantDefectChecklistDefect.PlantDefectOther = value; }
         }
 
         public DateTime DateModified
         {
-            get { return tPlantVehicleDefect.DateModified; }
+            get { return tPlantDefectChecklistDefect.DateModified; }
         }
 
-        private TPlantDefectChecklistDefect tPlantVehicleDefect = new TPlantDefectChecklistDefect();
+        private TPlantDefectChecklistDefect tPlantDefectChecklistDefect = new TPlantDefectChecklistDefect();
         private PlantDefectChecklist _PlantDefectChecklist = null;
 
         public PlantDefectChecklistCheckDefect() { }
@@ -84,13 +84,13 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
         internal override void Load(Database db, TMobileAppObject tmao)
         {
-            tPlantVehicleDefect = (TPlantDefectChecklistDefect)tmao;
+            tPlantDefectChecklistDefect = (TPlantDefectChecklistDefect)tmao;
             _PlantDefectChecklist = null;
             // A null or non-positive foreign key leaves the checklist unset instead of loading a
             // record for key 0.
-            if (tPlantVehicleDefect.PlantDefectChecklistFK != null
-                && tPlantVehicleDefect.PlantDefectChecklistFK > 0)
-                _PlantDefectChecklist = new PlantDefectChecklist(db, (int)tPlantVehicleDefect.PlantDefectChecklistFK);
+            if (tPlantDefectChecklistDefect.PlantDefectChecklistFK != null
+                && tPlantDefectChecklistDefect.PlantDefectChecklistFK > 0)
+                _PlantDefectChecklist = new PlantDefectChecklist(db, (int)tPlantDefectChecklistDefect.PlantDefectChecklistFK);
         }
 
         internal override void Load(Database db, int token)
@@ -128,7 +128,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             {
                 // Inserts a copy of the row, so only the new key is read back from it afterwards
                 // and the held row is not attached to the context.
-                TPlantDefectChecklistDefect ttable = new TPlantDefectChecklistDefect(tPlantVehicleDefect);
+                TPlantDefectChecklistDefect ttable = new TPlantDefectChecklistDefect(tPlantDefectChecklistDefect);
                 ttable.DateModified = DateTime.Now;
                 // The foreign key follows the attached checklist only when it has been saved; an
                 // unsaved or missing checklist stores null.
@@ -140,7 +140,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 db.PlantDefectChecklistCheckDefectTable.InsertOnSubmit(ttable);
                 db.WS_DRS.SubmitChanges();
                 // The database generates the key, so it is only valid after SubmitChanges has run.
-                tPlantVehicleDefect.PlantDefectChecklistDefectPK = ttable.PlantDefectChecklistDefectPK;
+                tPlantDefectChecklistDefect.PlantDefectChecklistDefectPK = ttable.PlantDefectChecklistDefectPK;
             }
             else
             {
@@ -160,7 +160,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 {
                     // Copy also copies the primary key from the held row, which equals the key
                     // just matched.
-                    db_ttable.Copy(tPlantVehicleDefect);
+                    db_ttable.Copy(tPlantDefectChecklistDefect);
                     if (_PlantDefectChecklist != null
                         && _PlantDefectChecklist.Token > 0)
                         db_ttable.PlantDefectChecklistFK = _PlantDefectChecklist.Token;
@@ -178,7 +178,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         {
             // The held row must be tracked by this context, which holds for rows loaded through
             // it; the row kept by Save on insert is a separate copy.
-            db.PlantDefectChecklistCheckDefectTable.DeleteOnSubmit(tPlantVehicleDefect);
+            db.PlantDefectChecklistCheckDefectTable.DeleteOnSubmit(tPlantDefectChecklistDefect);
             db.WS_DRS.SubmitChanges();
         }
 

@@ -110,41 +110,41 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 			{
 				// The insert uses a new row built from the current values, and the database fills
 				// in the key and TStamp on submit.
-				TStockLocation tNewBesetFindType = new TStockLocation(this.tStockLocation);
-				tNewBesetFindType.DateModified = DateTime.Now;
-				db.StockLocationTable.InsertOnSubmit(tNewBesetFindType);
+				TStockLocation tNewStockLocation = new TStockLocation(this.tStockLocation);
+				tNewStockLocation.DateModified = DateTime.Now;
+				db.StockLocationTable.InsertOnSubmit(tNewStockLocation);
 				db.WS_DRS.SubmitChanges();
 				// After this swap, Token returns the key the database generated, which the method
 				// returns.
-				this.tStockLocation = tNewBesetFindType;
+				this.tStockLocation = tNewStockLocation;
 			}
 			else
 			{
-				TStockLocation tOldBesetFindType = null;
-				IQueryable<TStockLocation> tBesetFindTypeQuery = null;
+				TStockLocation tOldStockLocation = null;
+				IQueryable<TStockLocation> tStockLocationQuery = null;
 
 				// The row is re-read through the same context so the change is tracked and written
 				// by SubmitChanges.
-				tBesetFindTypeQuery = from ttable in db.StockLocationTable where ttable.StockLocationPK == this.Token select ttable;
-                if (tBesetFindTypeQuery != null)
+				tStockLocationQuery = from ttable in db.StockLocationTable where ttable.StockLocationPK == this.Token select ttable;
+                if (tStockLocationQuery != null)
                 {
-                    foreach (TStockLocation tbft in tBesetFindTypeQuery)
+                    foreach (TStockLocation tRow in tStockLocationQuery)
 					{
-						tOldBesetFindType = tbft;
+						tOldStockLocation = tRow;
 					}
 				}
 
-				if (tOldBesetFindType != null)
+				if (tOldStockLocation != null)
 				{
 					// Copy writes the key, name, archive flag, sequence number and date, but not
 					// TStamp.
-					tOldBesetFindType.Copy(this.tStockLocation);
-					tOldBesetFindType.DateModified = DateTime.Now;
+					tOldStockLocation.Copy(this.tStockLocation);
+					tOldStockLocation.DateModified = DateTime.Now;
 				}
 				db.WS_DRS.SubmitChanges();
 				// If no row matched the token, the row object held so far is kept.
-				if (tOldBesetFindType != null)
-					this.tStockLocation = tOldBesetFindType;
+				if (tOldStockLocation != null)
+					this.tStockLocation = tOldStockLocation;
 			}
 			// Returns the key from the database after an insert, or the same token after an
 			// update.

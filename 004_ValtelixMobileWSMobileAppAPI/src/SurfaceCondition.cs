@@ -107,39 +107,39 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             {
                 // The database fills in the key and TStamp of this new row on submit, so Token
                 // afterwards returns the new key.
-                TSurfaceCondition tNewBesetFindType = new TSurfaceCondition(this.tSurfaceCondition);
-                tNewBesetFindType.DateModified = DateTime.Now;
-                db.SurfaceConditionTable.InsertOnSubmit(tNewBesetFindType);
+                TSurfaceCondition tNewSurfaceCondition = new TSurfaceCondition(this.tSurfaceCondition);
+                tNewSurfaceCondition.DateModified = DateTime.Now;
+                db.SurfaceConditionTable.InsertOnSubmit(tNewSurfaceCondition);
                 db.WS_DRS.SubmitChanges();
-                this.tSurfaceCondition = tNewBesetFindType;
+                this.tSurfaceCondition = tNewSurfaceCondition;
             }
             else
             {
-                TSurfaceCondition tOldBesetFindType = null;
-                IQueryable<TSurfaceCondition> tBesetFindTypeQuery = null;
+                TSurfaceCondition tOldSurfaceCondition = null;
+                IQueryable<TSurfaceCondition> tSurfaceConditionQuery = null;
 
                 // The row is re-read through the same context so the copied values are tracked and
                 // saved.
-                tBesetFindTypeQuery = from ttable in db.SurfaceConditionTable where ttable.SurfaceConditionPK == this.Token select ttable;
-                if (tBesetFindTypeQuery != null)
+                tSurfaceConditionQuery = from ttable in db.SurfaceConditionTable where ttable.SurfaceConditionPK == this.Token select ttable;
+                if (tSurfaceConditionQuery != null)
                 {
-                    foreach (TSurfaceCondition tbft in tBesetFindTypeQuery)
+                    foreach (TSurfaceCondition tRow in tSurfaceConditionQuery)
                     {
-                        tOldBesetFindType = tbft;
+                        tOldSurfaceCondition = tRow;
                     }
                 }
 
-                if (tOldBesetFindType != null)
+                if (tOldSurfaceCondition != null)
                 {
                     // Copies everything but TStamp into the tracked row, then stamps the current
                     // time.
-                    tOldBesetFindType.Copy(this.tSurfaceCondition);
-                    tOldBesetFindType.DateModified = DateTime.Now;
+                    tOldSurfaceCondition.Copy(this.tSurfaceCondition);
+                    tOldSurfaceCondition.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
                 // If no row matched the token, the row object held so far is kept.
-                if (tOldBesetFindType != null)
-                    this.tSurfaceCondition = tOldBesetFindType;
+                if (tOldSurfaceCondition != null)
+                    this.tSurfaceCondition = tOldSurfaceCondition;
             }
             return this.Token;
         }

@@ -107,38 +107,38 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             {
                 // The database fills in the key and TStamp on submit, so Token then returns the
                 // new key.
-                TSurfaceDressingType tNewBesetFindType = new TSurfaceDressingType(this.tSurfaceDressingType);
-                tNewBesetFindType.DateModified = DateTime.Now;
-                db.SurfaceDressingTypeTable.InsertOnSubmit(tNewBesetFindType);
+                TSurfaceDressingType tNewSurfaceDressingType = new TSurfaceDressingType(this.tSurfaceDressingType);
+                tNewSurfaceDressingType.DateModified = DateTime.Now;
+                db.SurfaceDressingTypeTable.InsertOnSubmit(tNewSurfaceDressingType);
                 db.WS_DRS.SubmitChanges();
-                this.tSurfaceDressingType = tNewBesetFindType;
+                this.tSurfaceDressingType = tNewSurfaceDressingType;
             }
             else
             {
-                TSurfaceDressingType tOldBesetFindType = null;
-                IQueryable<TSurfaceDressingType> tBesetFindTypeQuery = null;
+                TSurfaceDressingType tOldSurfaceDressingType = null;
+                IQueryable<TSurfaceDressingType> tSurfaceDressingTypeQuery = null;
 
                 // The row is re-read through the same context so the update is tracked and saved.
-                tBesetFindTypeQuery = from ttable in db.SurfaceDressingTypeTable where ttable.SurfaceDressingTypePK == this.Token select ttable;
-                if (tBesetFindTypeQuery != null)
+                tSurfaceDressingTypeQuery = from ttable in db.SurfaceDressingTypeTable where ttable.SurfaceDressingTypePK == this.Token select ttable;
+                if (tSurfaceDressingTypeQuery != null)
                 {
-                    foreach (TSurfaceDressingType tbft in tBesetFindTypeQuery)
+                    foreach (TSurfaceDressingType tRow in tSurfaceDressingTypeQuery)
                     {
-                        tOldBesetFindType = tbft;
+                        tOldSurfaceDressingType = tRow;
                     }
                 }
 
-                if (tOldBesetFindType != null)
+                if (tOldSurfaceDressingType != null)
                 {
                     // Copies everything but TStamp into the tracked row, then stamps the current
                     // time.
-                    tOldBesetFindType.Copy(this.tSurfaceDressingType);
-                    tOldBesetFindType.DateModified = DateTime.Now;
+                    tOldSurfaceDressingType.Copy(this.tSurfaceDressingType);
+                    tOldSurfaceDressingType.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
                 // If no row matched the token, the row object held so far is kept.
-                if (tOldBesetFindType != null)
-                    this.tSurfaceDressingType = tOldBesetFindType;
+                if (tOldSurfaceDressingType != null)
+                    this.tSurfaceDressingType = tOldSurfaceDressingType;
             }
             return this.Token;
         }

@@ -57,11 +57,11 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         {
             if (Token <= 0)
             {
-                TLog ttperson;
-                ttperson = new TLog(tLog);
-                db.OMC_LogTable.InsertOnSubmit(ttperson);
+                TLog tSave;
+                tSave = new TLog(tLog);
+                db.OMC_LogTable.InsertOnSubmit(tSave);
                 db.OMC.SubmitChanges();
-                tLog.LogID = ttperson.LogID;
+                tLog.LogID = tSave.LogID;
             }
             else
                 throw new Exception("GeoLocation objects are write once");

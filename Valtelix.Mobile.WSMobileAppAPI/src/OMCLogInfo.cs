@@ -56,13 +56,13 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         {
             if (Token <= 0)
             {
-                TLogInfo ttperson;
-                ttperson = new TLogInfo(tLogInfo);
-                db.OMC_LogInfoTable.InsertOnSubmit(ttperson);
+                TLogInfo tSave;
+                tSave = new TLogInfo(tLogInfo);
+                db.OMC_LogInfoTable.InsertOnSubmit(tSave);
                 db.OMC.SubmitChanges();
                 // Only the key is copied back, so the held row keeps its own field values and
                 // Token now reads as nonzero.
-                tLogInfo.LogID = ttperson.LogID;
+                tLogInfo.LogID = tSave.LogID;
             }
             else
                 throw new Exception("GeoLocation objects are write once");

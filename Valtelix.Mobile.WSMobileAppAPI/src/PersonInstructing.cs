@@ -110,8 +110,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                                            where ttable.PersonInstructingPK == token
                                            select ttable;
 
-            foreach (TPersonInstructing taLogEntry in personInstructingQuery)
-                Load(db, taLogEntry);
+            foreach (TPersonInstructing tPersonInstructingRow in personInstructingQuery)
+                Load(db, tPersonInstructingRow);
 
         }
 
@@ -122,38 +122,38 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             if (Token <= 0)
             {
                 // insert new table
-                TPersonInstructing insertLogEntry = new TPersonInstructing(tPersonInstructing);
+                TPersonInstructing insertPersonInstructing = new TPersonInstructing(tPersonInstructing);
                 // The insert works on a fresh copy of the current row. After SubmitChanges, the
                 // generated key and TStamp are on that copy, which is why it replaces the held row
                 // before Token is returned.
-                insertLogEntry.DateModified = DateTime.Now;
-                db.PersonInstructingTable.InsertOnSubmit(insertLogEntry);
+                insertPersonInstructing.DateModified = DateTime.Now;
+                db.PersonInstructingTable.InsertOnSubmit(insertPersonInstructing);
                 // Changes are submitted through db.WS_DRS, so anything else pending on that
                 // context is written at the same time.
                 db.WS_DRS.SubmitChanges();
-                tPersonInstructing = insertLogEntry;
+                tPersonInstructing = insertPersonInstructing;
             }
             else
             {
                 // update
-                TPersonInstructing updateLogEntry = null;
+                TPersonInstructing updatePersonInstructing = null;
                 // The stored row is re-read and the held values are copied onto it, so the tracked
                 // entity carries the change. DateModified is set after Copy so the copied date is
                 // never kept.
                 var personInstructingPKQuery = from ttable in db.PersonInstructingTable
                                              where ttable.PersonInstructingPK == this.Token
                                              select ttable;
-                foreach (TPersonInstructing taLogEntry in personInstructingPKQuery)
-                    updateLogEntry = taLogEntry;
+                foreach (TPersonInstructing tPersonInstructingRow in personInstructingPKQuery)
+                    updatePersonInstructing = tPersonInstructingRow;
 
-                if (updateLogEntry != null)
+                if (updatePersonInstructing != null)
                 {
-                    updateLogEntry.Copy(tPersonInstructing);
-                    updateLogEntry.DateModified = DateTime.Now;
+                    updatePersonInstructing.Copy(tPersonInstructing);
+                    updatePersonInstructing.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                if (updateLogEntry != null)
-                    tPersonInstructing = updateLogEntry;
+                if (updatePersonInstructing != null)
+                    tPersonInstructing = updatePersonInstructing;
             }
             return Token;
         }
@@ -176,8 +176,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                                             && ttable.IsArchived == true
                                             select ttable;
 
-            foreach (TPersonInstructing taLogEntry in personInstructingStorageQuery)
-                tpersonList.Add(new PersonInstructing(db, taLogEntry));
+            foreach (TPersonInstructing tPersonInstructingRow in personInstructingStorageQuery)
+                tpersonList.Add(new PersonInstructing(db, tPersonInstructingRow));
 
             return tpersonList;
         }
@@ -192,8 +192,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                                          where ttable.IsArchived == false
                                        select ttable;
 
-            foreach (TPersonInstructing taLogEntry in personInstructingQuery)
-                tpersonList.Add(new PersonInstructing(db, taLogEntry));
+            foreach (TPersonInstructing tPersonInstructingRow in personInstructingQuery)
+                tpersonList.Add(new PersonInstructing(db, tPersonInstructingRow));
 
             return tpersonList;
         }
@@ -209,8 +209,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                                             && ttable.IsArchived == false
                                             select ttable;
 
-            foreach (TPersonInstructing taLogEntry in personInstructingQuery)
-                tpersonList.Add(new PersonInstructing(db, taLogEntry));
+            foreach (TPersonInstructing tPersonInstructingRow in personInstructingQuery)
+                tpersonList.Add(new PersonInstructing(db, tPersonInstructingRow));
 
             return tpersonList;
         }
@@ -227,8 +227,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                                             && ttable.IsArchived == false
                                            select ttable;
 
-            foreach (TPersonInstructing taLogEntry in personInstructingQuery)
-                tpersonList.Add(new PersonInstructing(db, taLogEntry));
+            foreach (TPersonInstructing tPersonInstructingRow in personInstructingQuery)
+                tpersonList.Add(new PersonInstructing(db, tPersonInstructingRow));
 
             return tpersonList;
         }
@@ -256,8 +256,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                                          select ttable;
             }
 
-            foreach (TPersonInstructing taLogEntry in personInstructingQuery)
-                tpersonList.Add(new PersonInstructing(db, taLogEntry));
+            foreach (TPersonInstructing tPersonInstructingRow in personInstructingQuery)
+                tpersonList.Add(new PersonInstructing(db, tPersonInstructingRow));
 
             return tpersonList;
         }
@@ -290,8 +290,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             }
 
             if (personInstructingQuery != null)
-                foreach (TPersonInstructing taLogEntry in personInstructingQuery)
-                    tpersonList.Add(new PersonInstructing(db, taLogEntry));
+                foreach (TPersonInstructing tPersonInstructingRow in personInstructingQuery)
+                    tpersonList.Add(new PersonInstructing(db, tPersonInstructingRow));
 
             // The last row has the highest sequence number because of the ordering. For example,
             // since 100 with rows 101 to 150 returned gives 150, which is passed as since on the

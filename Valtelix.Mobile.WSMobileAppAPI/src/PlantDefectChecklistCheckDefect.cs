@@ -87,21 +87,21 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             mobileAppDirection = EMobileAppDirection.MobileToClient;
         }
 
-        #region TPlantVehicleDefect stuff
+        #region TPlantDefectChecklistDefect stuff
 
-        private TPlantDefectChecklistDefect tPlantVehicleDefect = new TPlantDefectChecklistDefect();
+        private TPlantDefectChecklistDefect tPlantDefectChecklistDefect = new TPlantDefectChecklistDefect();
 
-        public int Token { get { return tPlantVehicleDefect.PlantDefectChecklistDefectPK; } }
+        public int Token { get { return tPlantDefectChecklistDefect.PlantDefectChecklistDefectPK; } }
         public string PlantDefectChecklistDefectGUID
         {
-            get { return FromGuid(tPlantVehicleDefect.PlantDefectChecklistDefectGUID); }
-            set { tPlantVehicleDefect.PlantDefectChecklistDefectGUID = ToGuid(value); }
+            get { return FromGuid(tPlantDefectChecklistDefect.PlantDefectChecklistDefectGUID); }
+            set { tPlantDefectChecklistDefect.PlantDefectChecklistDefectGUID = ToGuid(value); }
         }
 
         public int TSequence
         {
-            get { return tPlantVehicleDefect.TSequence; }
-            set { tPlantVehicleDefect.TSequence = value; }
+            get { return tPlantDefectChecklistDefect.TSequence; }
+            set { tPlantDefectChecklistDefect.TSequence = value; }
         }
 
         /// <summary>
@@ -109,8 +109,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         internal int PlantDefectChecklistCheckFK
         {
-            get { return tPlantVehicleDefect.PlantDefectChecklistCheckFK; }
-            set { tPlantVehicleDefect.PlantDefectChecklistCheckFK = value; }
+            get { return tPlantDefectChecklistDefect.PlantDefectChecklistCheckFK; }
+            set { tPlantDefectChecklistDefect.PlantDefectChecklistCheckFK = value; }
         }
 
         private PlantDefectChecklist _PlantDefectChecklist = null;
@@ -122,12 +122,12 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 
         public string PlantDefectOther
         {
-            get { return tPlantVehicleDefect.PlantDefectOther; }
-            set { tPlantVehicleDefect.PlantDefectOther = value; }
+            get { return tPlantDefectChecklistDefect.PlantDefectOther; }
+            set { tPlantDefectChecklistDefect.PlantDefectOther = value; }
 
         }
 
-        public DateTime DateModified { get { return tPlantVehicleDefect.DateModified; } }
+        public DateTime DateModified { get { return tPlantDefectChecklistDefect.DateModified; } }
 
         #endregion
 
@@ -175,20 +175,20 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         internal override void Load(Database db, TMobileAppObject tmao)
         {
-            tPlantVehicleDefect = (TPlantDefectChecklistDefect)tmao;
+            tPlantDefectChecklistDefect = (TPlantDefectChecklistDefect)tmao;
 
             _PlantDefectChecklist = null;
-            if (tPlantVehicleDefect.PlantDefectChecklistFK != null && tPlantVehicleDefect.PlantDefectChecklistFK > 0)
-                _PlantDefectChecklist = new PlantDefectChecklist(db, (int)tPlantVehicleDefect.PlantDefectChecklistFK);
+            if (tPlantDefectChecklistDefect.PlantDefectChecklistFK != null && tPlantDefectChecklistDefect.PlantDefectChecklistFK > 0)
+                _PlantDefectChecklist = new PlantDefectChecklist(db, (int)tPlantDefectChecklistDefect.PlantDefectChecklistFK);
         }
 
         internal override void Load(Database db, int token)
         {
-            IQueryable<TPlantDefectChecklistDefect> tplantvehiclecheckdefect = null;
-            tplantvehiclecheckdefect = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectPK == token select ttable;
-            if (tplantvehiclecheckdefect != null)
+            IQueryable<TPlantDefectChecklistDefect> tPlantDefectChecklistDefects = null;
+            tPlantDefectChecklistDefects = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectPK == token select ttable;
+            if (tPlantDefectChecklistDefects != null)
             {
-                foreach (TPlantDefectChecklistDefect ttable in tplantvehiclecheckdefect) Load(db, ttable);
+                foreach (TPlantDefectChecklistDefect ttable in tPlantDefectChecklistDefects) Load(db, ttable);
             }
         }
 
@@ -197,11 +197,11 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         internal override void Load(Database db, Guid tGuid, int tSequence)
         {
-            IQueryable<TPlantDefectChecklistDefect> tplantvehiclecheckdefect = null;
-            tplantvehiclecheckdefect = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectGUID == tGuid && ttable.TSequence == tSequence select ttable;
-            if (tplantvehiclecheckdefect != null)
+            IQueryable<TPlantDefectChecklistDefect> tPlantDefectChecklistDefects = null;
+            tPlantDefectChecklistDefects = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectGUID == tGuid && ttable.TSequence == tSequence select ttable;
+            if (tPlantDefectChecklistDefects != null)
             {
-                foreach (TPlantDefectChecklistDefect ttable in tplantvehiclecheckdefect) Load(db, ttable);
+                foreach (TPlantDefectChecklistDefect ttable in tPlantDefectChecklistDefects) Load(db, ttable);
             }
         }
 
@@ -214,7 +214,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             if (Token <= 0)
             {
                 // Inserting a copy keeps the held row detached from the data context.
-                TPlantDefectChecklistDefect tTemp = new TPlantDefectChecklistDefect(tPlantVehicleDefect);
+                TPlantDefectChecklistDefect tTemp = new TPlantDefectChecklistDefect(tPlantDefectChecklistDefect);
                 tTemp.DateModified = DateTime.Now;
                 // An unsaved or missing checklist item is stored as a null foreign key rather than
                 // zero.
@@ -225,16 +225,16 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 db.WS_DRS.SubmitChanges();
                 // Copies the generated key back so the next save updates instead of inserting
                 // again.
-                tPlantVehicleDefect.PlantDefectChecklistDefectPK = tTemp.PlantDefectChecklistDefectPK;
+                tPlantDefectChecklistDefect.PlantDefectChecklistDefectPK = tTemp.PlantDefectChecklistDefectPK;
             }
             else
             {
                 TPlantDefectChecklistDefect tTemp = null;
-                IQueryable<TPlantDefectChecklistDefect> tplantvehiclecheckdefect = null;
-                tplantvehiclecheckdefect = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectPK == Token select ttable;
-                if (tplantvehiclecheckdefect != null)
+                IQueryable<TPlantDefectChecklistDefect> tPlantDefectChecklistDefects = null;
+                tPlantDefectChecklistDefects = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectPK == Token select ttable;
+                if (tPlantDefectChecklistDefects != null)
                 {
-                    foreach (TPlantDefectChecklistDefect ttable in tplantvehiclecheckdefect) tTemp = ttable;
+                    foreach (TPlantDefectChecklistDefect ttable in tPlantDefectChecklistDefects) tTemp = ttable;
                 }
                 // When no stored row has this key, the submit below writes nothing for this
                 // record.
@@ -242,7 +242,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 {
                     // Copy also overwrites the foreign key and DateModified, so both are set again
                     // after it.
-                    tTemp.Copy(tPlantVehicleDefect);
+                    tTemp.Copy(tPlantDefectChecklistDefect);
                     if (_PlantDefectChecklist == null || _PlantDefectChecklist.Token <= 0) tTemp.PlantDefectChecklistFK = null;
                     else tTemp.PlantDefectChecklistFK = _PlantDefectChecklist.Token;
                     tTemp.DateModified = DateTime.Now;
@@ -257,42 +257,42 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         internal override void Remove(Database db)
         {
-            db.PlantDefectChecklistCheckDefectTable.DeleteOnSubmit(tPlantVehicleDefect);
+            db.PlantDefectChecklistCheckDefectTable.DeleteOnSubmit(tPlantDefectChecklistDefect);
             db.WS_DRS.SubmitChanges();
         }
 
         internal override IList<MobileAppObject> GetList(Database db)
         {
             IList<MobileAppObject> ppvds = new List<MobileAppObject>();
-            IQueryable<TPlantDefectChecklistDefect> tplantvehiclecheckdefect = null;
-            tplantvehiclecheckdefect = from ttable in db.PlantDefectChecklistCheckDefectTable select ttable;
-            if (tplantvehiclecheckdefect != null)
+            IQueryable<TPlantDefectChecklistDefect> tPlantDefectChecklistDefects = null;
+            tPlantDefectChecklistDefects = from ttable in db.PlantDefectChecklistCheckDefectTable select ttable;
+            if (tPlantDefectChecklistDefects != null)
             {
-                foreach (TPlantDefectChecklistDefect ttable in tplantvehiclecheckdefect) ppvds.Add(new PlantDefectChecklistCheckDefect(db, ttable));
+                foreach (TPlantDefectChecklistDefect ttable in tPlantDefectChecklistDefects) ppvds.Add(new PlantDefectChecklistCheckDefect(db, ttable));
             }
             return ppvds;
         }
         internal override IList<MobileAppObject> GetList(Database db, int sinceToken)
         {
             IList<MobileAppObject> ppvds = new List<MobileAppObject>();
-            IQueryable<TPlantDefectChecklistDefect> tplantvehiclecheckdefect = null;
+            IQueryable<TPlantDefectChecklistDefect> tPlantDefectChecklistDefects = null;
             // Inclusive: sinceToken itself is included in the result.
-            tplantvehiclecheckdefect = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectPK >= sinceToken select ttable;
-            if (tplantvehiclecheckdefect != null)
+            tPlantDefectChecklistDefects = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.PlantDefectChecklistDefectPK >= sinceToken select ttable;
+            if (tPlantDefectChecklistDefects != null)
             {
-                foreach (TPlantDefectChecklistDefect ttable in tplantvehiclecheckdefect) ppvds.Add(new PlantDefectChecklistCheckDefect(db, ttable));
+                foreach (TPlantDefectChecklistDefect ttable in tPlantDefectChecklistDefects) ppvds.Add(new PlantDefectChecklistCheckDefect(db, ttable));
             }
             return ppvds;
         }
         internal override IList<MobileAppObject> GetList(Database db, DateTime sinceModifiedDate)
         {
             IList<MobileAppObject> ppvds = new List<MobileAppObject>();
-            IQueryable<TPlantDefectChecklistDefect> tplantvehiclecheckdefect = null;
+            IQueryable<TPlantDefectChecklistDefect> tPlantDefectChecklistDefects = null;
             // Inclusive: rows modified exactly at sinceModifiedDate are included.
-            tplantvehiclecheckdefect = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.DateModified >= sinceModifiedDate select ttable;
-            if (tplantvehiclecheckdefect != null)
+            tPlantDefectChecklistDefects = from ttable in db.PlantDefectChecklistCheckDefectTable where ttable.DateModified >= sinceModifiedDate select ttable;
+            if (tPlantDefectChecklistDefects != null)
             {
-                foreach (TPlantDefectChecklistDefect ttable in tplantvehiclecheckdefect) ppvds.Add(new PlantDefectChecklistCheckDefect(db, ttable));
+                foreach (TPlantDefectChecklistDefect ttable in tPlantDefectChecklistDefects) ppvds.Add(new PlantDefectChecklistCheckDefect(db, ttable));
             }
             return ppvds;
         }

@@ -91,46 +91,46 @@ namespace Valtelix.Mobile.WSMobileAppAPI
         /// </summary>
         internal override int Save(Database db)
         {
-            TVehicleChecklist ttperson;
+            TVehicleChecklist tSave;
             IQueryable<TVehicleChecklist> tt;
             if (Token <= 0)
             {
                 // Inserting a copy rather than the held row, then adopting the copy after submit,
                 // makes Token pick up the key the database assigned.
-                ttperson = new TVehicleChecklist(tVehicleChecklist);
+                tSave = new TVehicleChecklist(tVehicleChecklist);
 
-                ttperson.DateModified = DateTime.Now;
+                tSave.DateModified = DateTime.Now;
                 // A missing vehicle is stored as zero, the same value Load treats as "no vehicle".
-                ttperson.VehicleFK = (_Vehicle != null ? _Vehicle.Token : 0);
-                db.VehicleChecklistTable.InsertOnSubmit(ttperson);
+                tSave.VehicleFK = (_Vehicle != null ? _Vehicle.Token : 0);
+                db.VehicleChecklistTable.InsertOnSubmit(tSave);
                 db.WS_DRS.SubmitChanges();
-                tVehicleChecklist = ttperson;
+                tVehicleChecklist = tSave;
             }
             else
             {
-                ttperson = null;
+                tSave = null;
                 tt = null;
                 tt = from ttable in db.VehicleChecklistTable where ttable.VehicleChecklistPK == Token select ttable;
                 if (tt != null)
                 {
-                    // Keys are unique, so at most one row is taken; if none matches, ttperson
+                    // Keys are unique, so at most one row is taken; if none matches, tSave
                     // stays null.
                     foreach (TVehicleChecklist vc in tt)
-                        ttperson = vc;
+                        tSave = vc;
                 }
-                if (ttperson != null)
+                if (tSave != null)
                 {
                     // Copy brings over every column of the held row, then VehicleFK and
                     // DateModified are set afresh so the vehicle link and the modified time come
                     // from this save.
-                    ttperson.Copy(tVehicleChecklist);
-                    ttperson.VehicleFK = (_Vehicle != null ? _Vehicle.Token : 0);
+                    tSave.Copy(tVehicleChecklist);
+                    tSave.VehicleFK = (_Vehicle != null ? _Vehicle.Token : 0);
                     
-                    ttperson.DateModified = DateTime.Now;
+                    tSave.DateModified = DateTime.Now;
                 }
                 db.WS_DRS.SubmitChanges();
-                if (ttperson != null)
-                    tVehicleChecklist = ttperson;
+                if (tSave != null)
+                    tVehicleChecklist = tSave;
             }
             return Token;
         }
