@@ -278,7 +278,7 @@ namespace Valtelix.Mobile.WSMobileAppAPI
             var tran1 = (from ttable in db.DataInfoTable
                          where ttable.UUID == tDRSPOWRiskAssessment.DataUUID
                          && ttable.UUID != Guid.Empty
-                         && ttable.DataTypeFK == 7
+                         && ttable.DataTypeFK == (int)EDataType.OperativeSignaturePOWChecklist
                          select ttable);
             if (tran1 != null)
             {
