@@ -94,15 +94,16 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void ADuplicateOrGuidlessDRSIsRefusedAndLogged()
+        public void ADuplicateOrGuidlessDRSIsRefusedAndLoggedAndAnEndOfDayDoesNotSaveItAgain()
         {
             DownloadTests.Send("SendDRS", DRS());
             JsonObject duplicate = DownloadTests.Send("SendDRS", DRS());
             JsonObject malformed = DownloadTests.Send("SendDRS", DRS().Replace("\"DRSGUID\"", "\"NoGUID\""));
+            JsonObject endOfDayRepeatingIt = DownloadTests.Send("SendEndOfDay", EndOfDay());
 
-            Assert.Equal(new object[] { "NO", "This DRS has already been saved in the database", "NO", "This DRS is malformed, it has no GUID" }, new[] { duplicate["Success"], duplicate["Information"], malformed["Success"], malformed["Information"] });
+            Assert.Equal(new object[] { "NO", "This DRS has already been saved in the database", "NO", "This DRS is malformed, it has no GUID", "OK" }, new[] { duplicate["Success"], duplicate["Information"], malformed["Success"], malformed["Information"], endOfDayRepeatingIt["Success"] });
             Assert.Single(MobileAppAPI.GetDRSList());
-            Assert.Equal(new[] { "This DRS has already been saved in the database", "This DRS is malformed, it has no GUID" }, MobileAppAPI.GetMobileObjectList(typeof(OMCLog), 0L).Cast<OMCLog>().Select(log => log.Type));
+            Assert.Equal(new[] { "This DRS has already been saved in the database", "This DRS is malformed, it has no GUID", "This DRS has already been saved in the database" }, MobileAppAPI.GetMobileObjectList(typeof(OMCLog), 0L).Cast<OMCLog>().Select(log => log.Type));
         }
 
         [Fact]

@@ -1190,8 +1190,8 @@ namespace WSMessaging
                     JsonArray joaDRSs = (JsonArray)joEOD["DRSs"];
                     foreach (JsonObject joDRS in joaDRSs)
                     {
-                        // In this loop a duplicate or GUID-less DRS is logged only, and control
-                        // still reaches the save below.
+                        // In this loop a duplicate DRS is logged and not saved again; a GUID-less
+                        // one is logged only, and control still reaches the save below.
                         if (joDRS.Contains("DRSGUID"))
                         {
                             // Malformed GUID text throws here and fails the whole EndOfDay,
@@ -1201,6 +1201,7 @@ namespace WSMessaging
                             {
                                 StackFrame frame = new StackFrame(1, true);
                                 Log.addLog("This DRS has already been saved in the database", joDRS.ToString(), Log.ErrorLevel_Warning, DateTime.Now, frame, odb);
+                                continue;
                             }
                         }
                         else
