@@ -79,7 +79,7 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void SubmissionsAreCollectedAndRemoved()
+        public void SubmissionsAreCollectedAndRemovedAndOnesTidyUpDeletedAreNotSavedAgain()
         {
             HostTests.Enrol();
             DownloadTests.PushReferenceData();
@@ -97,6 +97,11 @@ namespace Backend.Tests
             Assert.Empty(MobileAppAPI.GetEndOfDayList());
             Assert.Empty(MobileAppAPI.GetMobileObjectList(typeof(StockTake)));
             Assert.True(new DRS(drs.Token).IsArchived);
+
+            Assert.Empty(MobileAppAPI.TidyUp(EMobileAppDirection.MobileToClient, DateTime.Now));
+            eod.DRSs.Clear();
+            Assert.Equal(new[] { "Cannot save DRS: no row matches its Token", "Cannot save EndOfDay: no row matches its Token" },
+                         new Action[] { () => MobileAppAPI.RemoveDRS(drs), () => MobileAppAPI.RemoveEndOfDay(eod) }.Select(remove => Assert.Throws<Exception>(remove).Message));
         }
 
         [Fact]

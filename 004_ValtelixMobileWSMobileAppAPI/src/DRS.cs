@@ -454,8 +454,10 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                 IQueryable<TDRS> q = null;
                 q = from ttable in db.DRSTable where ttable.DRSPK == Token select ttable;
                 // Takes the stored row so changes are tracked by the context. If no row is found,
-                // the fields are not copied.
+                // nothing is saved and an exception is thrown.
                 if (q != null) { foreach (TDRS ttable in q) ttmp = ttable; }
+                if (ttmp == null)
+                    throw new Exception("Cannot save DRS: no row matches its Token");
                 if (ttmp != null)
                 {
                     // Copy writes every scalar value from this object over the stored row,

@@ -662,6 +662,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         ttemp = t;
                     }
                 }
+                if (ttemp == null)
+                    throw new Exception("Cannot save EndOfDay: no row matches its Token");
                 if (ttemp != null)
                 {
                     ttemp.Copy(tEndOfDay);

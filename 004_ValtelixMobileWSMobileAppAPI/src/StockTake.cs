@@ -196,8 +196,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
                         tSave = to;
                 }
 
-                // If no row matches Token, nothing is copied, yet the lines are still saved
-                // against a null row.
+                // If no row matches Token, nothing is saved and an exception is thrown.
+                if (tSave == null)
+                    throw new Exception("Cannot save StockTake: no row matches its Token");
                 if (tSave != null)
                 {
                     tSave.Copy(tStockTake);

@@ -611,6 +611,8 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 					}
 				}
 	
+				if (tSave == null)
+					throw new Exception("Cannot save DRS: no row matches its Token");
 				if (tSave != null)
 				{
 					// Copy overwrites every column of the stored row with this object's values

@@ -242,13 +242,15 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 										 select ttable;
 				if (tEndOfDays != null)
 				{
-					// The last matching row is kept; if none matches, tEndOfDaySave stays null and
-					// is still passed on to the child save.
+					// The last matching row is kept; if none matches, nothing is saved and an
+					// exception is thrown.
 					foreach (TEndOfDay t in tEndOfDays)
 					{
 						tEndOfDaySave = t;
 					}
 				}
+				if (tEndOfDaySave == null)
+					throw new Exception("Cannot save EndOfDay: no row matches its Token");
 				if (tEndOfDaySave != null)
 				{
 					// Copy overwrites the tracked row with the in-memory values, and SubmitChanges

@@ -264,8 +264,9 @@ namespace Valtelix.Mobile.WSMobileAppAPI
 		   tSave = t;
                 }
             }
-                // If the row has been deleted meanwhile, nothing is updated, yet the lines are
-                // still saved against a null row.
+                // If the row has been deleted meanwhile, nothing is saved and an exception is thrown.
+                if (tSave == null)
+                    throw new Exception("Cannot save StockTake: no row matches its Token");
                 if (tSave != null)
                 { 
 	            // Copy overwrites every mapped field, then the FKs and DateModified are recomputed
